@@ -1,0 +1,17 @@
+using LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser;
+
+namespace LANNOLOR.Amelia.Tools.ImportUI.DataProvider
+{
+    public class AmeliaGeodatabaseDataProvider  : DataTableSourceProviderBase
+    {
+        public AmeliaGeodatabaseDataProvider(string shapeFilePath)
+        {
+            EngineDataParser = new GeoDatabaseDataParser(shapeFilePath);
+        }
+
+        public override Amelia.Tools.ImportUI.Data.DataProviderType ProviderType
+        {
+            get { return Amelia.Tools.ImportUI.Data.DataProviderType.Geodatabse; }
+        }
+    }
+}
