@@ -6,6 +6,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 
 namespace Microsoft.Practices.CompositeUI.EventBroker
 {
@@ -47,7 +48,10 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
 
         public string Name { get; private set; }
 
-        /// <summary>Calls the subscribers within the scope, seen from the WorkItem, in the order they subscribed.</summary>
+        /// <summary>
+        /// Calls the subscribers within the scope, seen from the WorkItem, in the order they subscribed; a
+        /// subscriber's exception stops the firing and reaches the caller.
+        /// </summary>
         public void Fire(object sender, EventArgs e, WorkItem workItem, PublicationScope scope)
         {
             foreach (Subscription subscription in _subscriptions.ToArray())
@@ -56,7 +60,15 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
                     || subscription.WorkItem == workItem
                     || (scope == PublicationScope.Descendants && _IsDescendant(subscription.WorkItem, workItem)))
                 {
-                    subscription.Method.Invoke(subscription.Subscriber, new[] { sender, e });
+                    try
+                    {
+                        subscription.Method.Invoke(subscription.Subscriber, new[] { sender, e });
+                    }
+                    catch (TargetInvocationException ex)
+                    {
+                        // the subscriber's own exception reaches the caller
+                        ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+                    }
                 }
             }
         }
