@@ -1,0 +1,35 @@
+using System.Data;
+
+namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
+{
+    /// <summary>
+    /// A File Geodatabase (a .gdb folder), through GDAL's ogr2ogr: one table per feature class or table, the geometry
+    /// as WKT in the column "geometry".
+    /// </summary>
+    public class GeoDatabaseDataParser : IEngineDataParser
+    {
+        private readonly string _path;
+
+        public GeoDatabaseDataParser(string path)
+        {
+            _path = path;
+        }
+
+        public DataSet ParseData()
+        {
+            DataParserHelper.CheckSource(_path, true);
+            return DataParserHelper.ReadLayers(_path);
+        }
+
+        /// <summary>
+        /// Writes each table as a feature class (a table when it has no geometry), replacing one of the same name.
+        /// </summary>
+        public void SaveData(DataSet ds)
+        {
+            foreach (DataTable table in ds.Tables)
+            {
+                DataParserHelper.WriteLayer(table, _path, table.TableName, "-f", "OpenFileGDB", "-overwrite");
+            }
+        }
+    }
+}
