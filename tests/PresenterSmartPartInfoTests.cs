@@ -11,18 +11,23 @@ namespace ImportUI.Tests
     public class PresenterSmartPartInfoTests
     {
         [Fact]
-        public void PresenterBuiltByTheWorkItemGivesAFloatingWindowTitledFromResources()
+        public void PresentersBuiltByTheWorkItemGiveFloatingWindowsTitledFromResources()
         {
             var workItem = new WorkItem();
-            var presenter = workItem.Items.AddNew<AdvanceImportFormPresenter>();
+            var simple = workItem.Items.AddNew<SimpleImportFormPresenter>();
+            var advanced = workItem.Items.AddNew<AdvanceImportFormPresenter>();
 
-            var info = (DockManagerSmartPartInfo)presenter.GetSmartPartInfo(typeof(DockManagerSmartPartInfo));
+            var simpleInfo = (DockManagerSmartPartInfo)simple.GetSmartPartInfo(typeof(DockManagerSmartPartInfo));
+            var advancedInfo = (DockManagerSmartPartInfo)advanced.GetSmartPartInfo(typeof(DockManagerSmartPartInfo));
 
-            Assert.Same(workItem, presenter.WorkItem);
-            Assert.Equal("Advanced import manager", info.Title);
-            Assert.Equal(DockingStyle.Float, info.Dock);
-            Assert.Equal(new Size(1060, 620), info.FloatSize);
-            Assert.Null(presenter.GetSmartPartInfo(typeof(OtherInfo)));
+            Assert.Same(workItem, simple.WorkItem);
+            Assert.Same(workItem, advanced.WorkItem);
+            Assert.Equal("Import Manager", simpleInfo.Title);
+            Assert.Equal("Advanced import manager", advancedInfo.Title);
+            Assert.Equal(DockingStyle.Float, simpleInfo.Dock);
+            Assert.Equal(new Size(1060, 620), advancedInfo.FloatSize);
+            Assert.Null(simple.GetSmartPartInfo(typeof(OtherInfo)));
+            Assert.Null(advanced.GetSmartPartInfo(typeof(OtherInfo)));
         }
 
         private class OtherInfo : ISmartPartInfo
