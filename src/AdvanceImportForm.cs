@@ -15,6 +15,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
@@ -860,9 +861,9 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                     }
                 }
 
-                // Job variables are JobProperty nodes whose Property is the variable name and
+                // Job variables are JobPropertyVariable nodes whose Property is the variable name and
                 // whose Value is its type name, checked by _IsValidVarType.
-                var jobVarparams = job.JobProps.FindAll(x => x.JobNodeType == JobNodeType.JobProperty);
+                var jobVarparams = job.JobProps.FindAll(x => x.JobNodeType == JobNodeType.JobPropertyVariable);
                 if (jobVarparams.FindAll(x => string.IsNullOrEmpty(x.Property) || string.IsNullOrEmpty(x.Value)).Count > 0)
                 {
                     msgs.Add(new ValidationMessage(MsgPriority.H, string.Format(Resources.AdvancedImportForm_JobVars_NotSpecified, job.Job.Property)));
@@ -893,7 +894,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
 
                 // Topology entries are only checked for duplicate names; empty entries are
                 // skipped.
-                var topologys = job.JobProps.FindAll(x => x.JobNodeType == JobNodeType.JobTopology);
+                var topologys = job.JobProps.FindAll(x => x.JobNodeType == JobNodeType.JobPropertyTopology);
                 foreach (var topItem in topologys)
                 {
                     if (!string.IsNullOrEmpty(topItem.Property)&&!string.IsNullOrEmpty(topItem.Value))
@@ -922,7 +923,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                         string.Format(Resources.AdvancedImportForm_SectionName_Empty, job.Job.Property)));
                         ret = false;
                     }
-                    var assigments = section.SectionProps.FindAll(x => x.TableNodeType == TableNodeType.TableProperty);
+                    var assigments = section.SectionProps.FindAll(x => x.TableNodeType == TableNodeType.Field);
                     if (isOutPutModeDB)
                     {
                         // Database targets need exactly one assignment whose target is "muid",
@@ -1072,7 +1073,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                 if (saveFileDialog.ShowDialog() == DialogResult.OK)
                 {
                     //序列化jobs
-                    AdvanceJobs jobs=new AdvanceJobs(_jobSections.RawDictionary);
+                    AdvanceJobs jobs=new AdvanceJobs(_jobSections.ToDictionary(x => x, x => _jobSections[x]));
                     try
                     {
                         using (StreamWriter writer = new StreamWriter((saveFileDialog.FileName)))

@@ -19,7 +19,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
         /// Get file select dialog filter.
         /// </summary>
         /// <param name="providerType"> Data Provider Type</param>
-        public static string GetFileSelectDialogFilter(DataProviderType providerType)
+        public static string GetFileSelectDialogFilter(this DataProviderType providerType)
         {
             string filter = null;
             switch (providerType)
@@ -131,7 +131,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
         /// </summary>
         /// <param name="columnName">Column Name</param>
         /// <returns>True or false</returns>
-        public static bool CheckODBCColumnName(string columnName)
+        public static bool CheckODBCColumnName(this string columnName)
         {
             System.Text.RegularExpressions.Regex odbcRegex = new System.Text.RegularExpressions.Regex(@"^[\p{L}_][\p{L}\p{N}@$#_]{0,127}$");
             if (odbcRegex.IsMatch(columnName))
@@ -141,7 +141,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
             return false;
         }
 
-        public static bool CheckGeodatabaseTableName(string tableName)
+        public static bool CheckGeodatabaseTableName(this string tableName)
         {
             System.Text.RegularExpressions.Regex dataRegex = new System.Text.RegularExpressions.Regex(@"^[a-zA-Z_]");
             if (dataRegex.IsMatch(tableName))

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace LANNOLOR.Amelia.Tools.ImportUI
 {
-    public class OrderaleDictionary<TKey, TValue> : System.Collections.IEnumerable
+    public class OrderaleDictionary<TKey, TValue> : IEnumerable<TKey>
     {
         #region private members
 
@@ -122,9 +122,14 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
             }
         }
 
-        public System.Collections.IEnumerator GetEnumerator()
+        public IEnumerator<TKey> GetEnumerator()
         {
             return _lstKeys.GetEnumerator();
+        }
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
         }
     }
 }

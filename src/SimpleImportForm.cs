@@ -129,6 +129,20 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
 
         #region Methods
         /// <summary>
+        /// Readies the presenter, takes the name of the model database and fills the combo boxes
+        /// before Load subscribers run.
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            this._presenter.OnViewReady();
+            var dataTableContainer = this._presenter.WorkItem.Services.Get<IDataTableContainer>();
+            this._currentDbName = dataTableContainer != null ? dataTableContainer.DatabaseName : null;
+            this._InitCombobox();
+
+            base.OnLoad(e);
+        }
+
+        /// <summary>
         /// Init combobox of data source type.
         /// </summary>
         private void _InitCombobox()
@@ -418,7 +432,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                     var dataSourceText = Path.GetFileName(selectedFile);
                     
                     // Can not check need or not need to reload, because here could switch from default selection to browse to select.
-                    if (!string.Equals(selectedFile, this.buttonEditSource.ToolTip, StringComparison.OrdinalIgnoreCase))
+                    if (!string.Equals(selectedFile, this.buttonEditTarget.ToolTip, StringComparison.OrdinalIgnoreCase))
                     {
                         this.buttonEditTarget.ToolTip = selectedFile;
                         if (this.importMappingGrid.TargetDataProvider != null && this.importMappingGrid.SourceDataProvider != null)
@@ -1268,14 +1282,14 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
             bool validOptions=true;
             if (edit == this.comboBoxEditTarget)
             {
-                if (this.comboBoxEditSource.Text == e.NewValue as string)
+                if (Equals(this.comboBoxEditSource.EditValue, e.NewValue))
                 {
                     validOptions = false;
                 }
             }
             else
             {
-                if (this.comboBoxEditTarget.Text == e.NewValue as string)
+                if (Equals(this.comboBoxEditTarget.EditValue, e.NewValue))
                 {
                     validOptions = false;
                 }

@@ -41,7 +41,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.DataProvider
                 if (table.Columns.Contains(field))
                 {
                     DataColumn column = table.Columns[field];
-                    if (table.Rows.Count > 1)
+                    if (table.Rows.Count > 0)
                     {
                         object value = table.Rows[0][column];
                         if (value != DBNull.Value)

@@ -97,7 +97,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                     if (_dsPreview != null && tableMapping != null)
                     {
                         DataTable previewTable = null;
-                        if (_targetDataProvider.ProviderType == DataProvider.Text)
+                        if (_targetDataProvider.ProviderType == DataProviderType.ShapeFile)
                         {
                             previewTable = _dsPreview.Tables.Count > 0 ? _dsPreview.Tables[0] : null;
                         }
@@ -171,7 +171,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                 _sourceDataProvider = value;
                 if (_sourceDataProvider != null)
                 {
-                    string connectionString = _sourceDataProvider.DataSource;
+                    string connectionString = _sourceDataProvider.DataSource as string;
 
                     repositoryItemComboBoxSrcTable.Items.Clear();
                     repositoryItemComboBoxSrcTable.Items.AddRange(_sourceDataProvider.GetAllTableNames());
@@ -189,7 +189,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                 _targetDataProvider = value;
                 if (_targetDataProvider != null)
                 {
-                    string connectionString = _targetDataProvider.DataSource;
+                    string connectionString = _targetDataProvider.DataSource as string;
 
                     repositoryItemComboBoxTargetTable.Items.Clear();
                     repositoryItemComboBoxTargetTable.Items.AddRange(_targetDataProvider.GetAllTableNames());
@@ -729,7 +729,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
             }
             else
             {
-                if (_targetDataProvider.ProviderType != DataProvider.Text)
+                if (_targetDataProvider.ProviderType != DataProviderType.ShapeFile)
                 {
                     tableMapping.Target = srcTableName;
                 }
@@ -923,7 +923,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                 e.Cancel = true;
                 return;
             }
-            if (_targetDataProvider.ProviderType == DataProvider.Text)
+            if (_targetDataProvider.ProviderType == DataProviderType.ShapeFile)
             {
                 SourceTargetMapping mapping = cellMergeTreeList.FocusedNode.Tag as SourceTargetMapping;
                 if (mapping != null && mapping.MappingDefineType == MappingDefinitionType.Map && cellMergeTreeList.FocusedColumn.VisibleIndex == 0)
@@ -1015,7 +1015,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
             foreach (TableFieldsDefinition tableFields in tableFieldsMappings)
             {
                 DataTable dt;
-                if (_targetDataProvider.ProviderType == DataProvider.Text)
+                if (_targetDataProvider.ProviderType == DataProviderType.ShapeFile)
                 {
                     dt = ds.Tables[0];
                 }

@@ -510,6 +510,16 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
 			return varNode;
 		}
 
+		/// <summary>
+		/// Name of the model database, the Source or Target of a job of that type
+		/// </summary>
+		/// <returns></returns>
+		string _GetAmeliaDBName()
+		{
+			IDataTableContainer container = _workItem != null ? _workItem.Services.Get<IDataTableContainer>() : null;
+			return container != null ? container.DatabaseName : string.Empty;
+		}
+
 		#region implicit for Variables
 
 		/// <summary>

@@ -547,7 +547,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                         {
                             if (varProp.Value == true.ToString())
                             {
-                                List<JobPropertyValue> jobVariables = _jobConfiguration.JobProps.FindAll(x => x.JobNodeType == JobNodeType.Variable);
+                                List<JobPropertyValue> jobVariables = _jobConfiguration.JobProps.FindAll(x => x.JobNodeType == JobNodeType.JobPropertyVariable);
                                 jobVariables.ForEach(jobVar =>
                                 {
                                     repositoryItemComboBoxTargetField.Items.Add(jobVar.Property);
@@ -567,7 +567,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                         {
                             if (varProp.Value == true.ToString())
                             {
-                                List<JobPropertyValue> jobVariables = _jobConfiguration.JobProps.FindAll(x => x.JobNodeType == JobNodeType.Variable);
+                                List<JobPropertyValue> jobVariables = _jobConfiguration.JobProps.FindAll(x => x.JobNodeType == JobNodeType.JobPropertyVariable);
                                 jobVariables.ForEach(jobVar =>
                                 {
                                     repositoryItemComboBoxTargetFieldExport.Items.Add(jobVar.Property);
@@ -1053,7 +1053,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                         var varProp = _jobConfiguration["Variables"];
                         if (varProp != null && varProp.Value == "True")
                         {
-                            List<JobPropertyValue> jobVariables = _jobConfiguration.JobProps.FindAll(x => x.JobNodeType == JobNodeType.Variable);
+                            List<JobPropertyValue> jobVariables = _jobConfiguration.JobProps.FindAll(x => x.JobNodeType == JobNodeType.JobPropertyVariable);
                             foreach (var jobVar in jobVariables)
                             {
                                 switch (jobVar.Value)
