@@ -19,6 +19,7 @@ namespace Microsoft.Practices.CompositeUI
     public class WorkItem
     {
         private readonly EventTopicCollection _eventTopics = new EventTopicCollection();
+        private readonly UIExtensionSiteCollection _uiExtensionSites = new UIExtensionSiteCollection();
 
         public WorkItem()
         {
@@ -46,6 +47,12 @@ namespace Microsoft.Practices.CompositeUI
         public EventTopicCollection EventTopics
         {
             get { return Parent == null ? _eventTopics : Parent.EventTopics; }
+        }
+
+        /// <summary>The shell's UI extension sites; every work item shares those of its root.</summary>
+        public UIExtensionSiteCollection UIExtensionSites
+        {
+            get { return Parent == null ? _uiExtensionSites : Parent.UIExtensionSites; }
         }
     }
 
