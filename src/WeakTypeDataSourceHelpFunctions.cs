@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 
-namespace LANNOLOR.Amelia.Tools.ImportUI
+namespace LANNOLOR.Amelia.Tools.ImportUI.DataProvider
 {
     public static class WeakTypeDataSourceHelpFunctions
     {
