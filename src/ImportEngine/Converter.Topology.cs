@@ -11,7 +11,7 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine
         /// <summary>
         /// The link fields that hold the MUIDs of the points a link connects.
         /// </summary>
-        private static readonly string[] _connectionFields = { "FromNodeID", "ToNodeID" };
+        private static readonly string[] _connectionFields = { "FromNode", "ToNode" };
 
         /// <summary>
         /// The x and y of each point of the model's point table, by MUID, as the table is now.
@@ -37,7 +37,7 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine
 
         /// <summary>
         /// Moves each end of a link (FromX, FromY, ToX, ToY; NaN when not mapped): with GeoFromConnection onto the
-        /// point its FromNodeID/ToNodeID names, else with SnapTolerance onto the nearest point within it.
+        /// point its FromNode/ToNode names, else with SnapTolerance onto the nearest point within it.
         /// </summary>
         private void _ApplyTopology(double[] coordinates, Dictionary<string, object> values, Dictionary<string, double[]> points)
         {
