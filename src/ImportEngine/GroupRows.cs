@@ -38,7 +38,10 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine
 
             _work = source.Clone();
             foreach (DataColumn column in _work.Columns)
+            {
                 column.Expression = string.Empty;
+                column.ReadOnly = false;
+            }
             foreach (KeyValuePair<string, Type> variable in variables)
             {
                 if (!_work.Columns.Contains(variable.Key))
