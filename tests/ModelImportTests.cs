@@ -5,6 +5,7 @@ using System.Linq;
 using LANNOLOR.Amelia.DataModule.Services;
 using LANNOLOR.Amelia.Tools.ImportTool.ImportEngine;
 using LANNOLOR.Amelia.Tools.ImportUI.Data;
+using LANNOLOR.Amelia.Tools.ImportUI.DataProvider;
 using LANNOLOR.Amelia.Tools.ImportUI.Properties;
 using Xunit;
 using static ImportUI.Tests.ImportEngineTests;
@@ -92,6 +93,20 @@ namespace ImportUI.Tests
             converter.Convert(new ADataSet { Data = _model }, target, TransferMode.Update);
 
             Assert.Equal(new object[] { "L2", 500150.0, 6200120.0 }, ((DataSet)target.Data).Tables["Pipes"].Rows[1].ItemArray);
+        }
+
+        [Fact]
+        public void ExcelFieldsTakeTheTypesOfTheirModelTargets()
+        {
+            TableFieldsMapping mapping = new TableFieldsMapping("Sheet1", "am_Node");
+            mapping.FieldsMapping.Add("Size", "Diameter");
+            mapping.FieldsMapping.Add("Kind", "NodeType");
+            mapping.FieldsMapping.Add("East", "X");
+            AmeliaSpreadsheetDataProvider provider = new AmeliaSpreadsheetDataProvider(
+                PathOf("nodes.xlsx"), new ADataSet { Data = _model }, new List<TableFieldsMapping> { mapping });
+
+            Assert.Equal(new[] { DbType.Double, DbType.Int32, DbType.Double, DbType.String },
+                         new[] { "Size", "Kind", "East", "Name" }.Select(x => provider.GetFieldDataType("Sheet1", x)).ToArray());
         }
 
         private static JobPropertyValue _JobRow(JobNodeType type, string property, string value)
