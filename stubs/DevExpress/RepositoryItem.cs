@@ -3,9 +3,12 @@
  * repository items, the templates that describe the editors that bars and tree-list cells use.
  */
 using System;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Drawing;
+using DevExpress.XtraEditors.ViewInfo;
 
 namespace DevExpress.XtraEditors.Controls
 {
@@ -35,12 +38,44 @@ namespace DevExpress.XtraEditors.Repository
                 EditValueChanged(editor, e);
         }
 
+        /// <summary>The text an editor of this item shows for a value.</summary>
+        public virtual string GetDisplayText(object editValue)
+        {
+            return editValue == null ? string.Empty : editValue.ToString();
+        }
+
+        /// <summary>A new editor control of this item's kind, its Properties being this item; null if it has none.</summary>
+        public virtual BaseEdit CreateEditor()
+        {
+            return null;
+        }
+
+        public virtual BaseEditViewInfo CreateViewInfo()
+        {
+            return new BaseEditViewInfo(this);
+        }
+
+        public virtual BaseEditPainter CreatePainter()
+        {
+            return new BaseEditPainter();
+        }
+
         public void BeginInit()
         {
         }
 
         public void EndInit()
         {
+        }
+    }
+
+    /// <summary>The repository items a tree list or bar manager holds.</summary>
+    public class RepositoryItemCollection : Collection<RepositoryItem>
+    {
+        public void AddRange(RepositoryItem[] items)
+        {
+            foreach (RepositoryItem item in items)
+                Add(item);
         }
     }
 }
