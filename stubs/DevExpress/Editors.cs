@@ -548,9 +548,14 @@ namespace DevExpress.XtraEditors
         {
             _showingValue = true;
             _checkBox.Checked = Checked;
-            _checkBox.Text = Properties.Caption;
             _showingValue = false;
             base.OnEditValueSet();
+        }
+
+        protected override void OnLayout(LayoutEventArgs levent)
+        {
+            base.OnLayout(levent);
+            _checkBox.Text = Properties.Caption;
         }
     }
 }

@@ -454,8 +454,15 @@ namespace DevExpress.XtraTreeList
             return false;
         }
 
+        /// <summary>Focuses a cell (a cell joined into its left neighbour gives the focus to that one).</summary>
         private void _SetFocus(TreeListNode node, TreeListColumn column)
         {
+            for (TreeListNode parent = node == null ? null : node.ParentNode; parent != null; parent = parent.ParentNode)
+            {
+                if (!parent.Expanded)
+                    parent.Expanded = true;
+            }
+            column = _OwnerColumn(node, column);
             if (node == _focusedNode && column == _focusedColumn)
                 return;
             if (_activeEditor != null && !_TryCloseEditor())
@@ -467,8 +474,6 @@ namespace DevExpress.XtraTreeList
             {
                 if (node != null)
                 {
-                    for (TreeListNode parent = node.ParentNode; parent != null; parent = parent.ParentNode)
-                        parent.Expanded = true;
                     if (!_selection.Contains(node))
                     {
                         _selection.Clear();
@@ -499,6 +504,7 @@ namespace DevExpress.XtraTreeList
         {
             public TreeListColumn Column;
             public Rectangle Bounds;
+            public List<TreeListColumn> Joined = new List<TreeListColumn>();
         }
 
         private List<TreeListNode> _VisibleRows()
@@ -593,6 +599,7 @@ namespace DevExpress.XtraTreeList
                 {
                     CellLayout left = cells[cells.Count - 1];
                     left.Bounds = Rectangle.FromLTRB(left.Bounds.Left, row.Top, bounds.Right, row.Bottom);
+                    left.Joined.Add(column.Column);
                     continue;
                 }
                 if (cells.Count == 0)
@@ -602,6 +609,16 @@ namespace DevExpress.XtraTreeList
             foreach (CellLayout cell in cells)
                 cell.Bounds = new Rectangle(cell.Bounds.X, cell.Bounds.Y, Math.Max(0, cell.Bounds.Width - 1), cell.Bounds.Height - 1);
             return cells;
+        }
+
+        /// <summary>The column of the cell that shows a column's cell in a node's row (itself unless joined).</summary>
+        private TreeListColumn _OwnerColumn(TreeListNode node, TreeListColumn column)
+        {
+            int index = node == null ? -1 : _VisibleRows().IndexOf(node);
+            if (index < 0 || column == null)
+                return column;
+            CellLayout cell = _RowCells(node, _RowBounds(index), _LayoutColumns()).Find(c => c.Joined.Contains(column));
+            return cell == null ? column : cell.Column;
         }
 
         internal RowInfo GetRowInfo(TreeListNode node)
@@ -869,7 +886,7 @@ namespace DevExpress.XtraTreeList
         {
             TreeListNode node = _focusedNode;
             TreeListColumn column = FocusedColumn;
-            if (_activeEditor != null || node == null || column == null || column.OptionsColumn.ReadOnly)
+            if (_activeEditor != null || node == null || column == null || column.OptionsColumn.ReadOnly || _CellBounds(node, column).IsEmpty)
                 return;
             var e = new CancelEventArgs();
             if (ShowingEditor != null)

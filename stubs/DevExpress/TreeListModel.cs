@@ -265,11 +265,10 @@ namespace DevExpress.XtraTreeList.Nodes
             return _list.IndexOf(node);
         }
 
-        /// <summary>Removes the node with its children.</summary>
+        /// <summary>Removes the node with its children, from whichever node of the tree holds it.</summary>
         public void Remove(TreeListNode node)
         {
-            if (node.Owner == this)
-                TreeList.DeleteNode(node);
+            TreeList.DeleteNode(node);
         }
 
         public void RemoveAt(int index)
