@@ -15,7 +15,7 @@ namespace DevExpress.XtraEditors.Controls
 
     public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
 
-    public enum FilterButtonShowMode { Default, Button, SmartTag }
+    public enum FilterButtonShowMode { Default, SmartTag }
 
     public enum ExceptionMode { DisplayError, ThrowException, NoAction, Ignore }
 
@@ -154,6 +154,5 @@ namespace DevExpress.XtraEditors.Controls
     public class InvalidValueExceptionEventArgs : EventArgs
     {
         public ExceptionMode ExceptionMode { get; set; }
-        public string ErrorText { get; set; }
     }
 }

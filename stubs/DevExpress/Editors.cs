@@ -17,7 +17,7 @@ using DevExpress.XtraEditors.ViewInfo;
 
 namespace DevExpress.XtraEditors
 {
-    public enum ImageLocation { Default, MiddleCenter, MiddleLeft, MiddleRight }
+    public enum ImageLocation { Default, MiddleCenter, MiddleLeft }
 
     /// <summary>A popup that a drop-down button opens at a screen point.</summary>
     public interface IDXDropDownControl

@@ -20,7 +20,7 @@ using DevExpress.XtraTreeList.Nodes;
 
 namespace DevExpress.XtraTreeList.Columns
 {
-    public enum FixedStyle { None, Left, Right }
+    public enum FixedStyle { None, Left }
 
     public class TreeListOptionsColumn
     {
@@ -357,7 +357,8 @@ namespace DevExpress.XtraTreeList.Nodes.Operations
 
 namespace DevExpress.XtraTreeList
 {
-    public enum ShowButtonModeEnum { Default, ShowAlways, ShowForFocusedCell, ShowOnlyInEditor }
+    /// <summary>When cells show their editor's buttons: Default = in the focused cell only.</summary>
+    public enum ShowButtonModeEnum { Default, ShowAlways }
 
     public enum HitInfoType { None, Column, Cell, Button, NodeCheckBox }
 
