@@ -848,6 +848,22 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
             g.DrawString(text, font, brush, bounds, sf);
         }
 
+        /// <summary>
+        /// Paints the separator column, and the preview cells of a table row, which name the target
+        /// columns, like the column headers.
+        /// </summary>
+        private void cellMergeTreeList_CustomDrawNodeCell(object sender, CustomDrawNodeCellEventArgs e)
+        {
+            TableMappingDefinition tableMapping = e.Node.Tag as TableMappingDefinition;
+            if (e.Column.VisibleIndex == _previewStartColumnIndex - 1 ||
+                (e.Column.VisibleIndex >= _previewStartColumnIndex && tableMapping != null && tableMapping.MappingDefineType == MappingDefinitionType.Map))
+            {
+                _PaintColumnHeaderBackground(e.Graphics, e.Bounds);
+                _PaintColumnHeaderText(e.Graphics, e.Bounds, e.CellText, StringAlignment.Near, cellMergeTreeList.Font);
+                e.Handled = true;
+            }
+        }
+
         private void cellMergeTreeList_CustomDrawColumnHeader(object sender, CustomDrawColumnHeaderEventArgs e)
         {
             if (e.Column == null)

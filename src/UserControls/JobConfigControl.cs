@@ -119,6 +119,21 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
 			}
 		}
 
+		/// <summary>
+		/// A job row, whose Value cell is merged into Property, shows the job name in bold
+		/// </summary>
+		void treeListJob_CustomDrawNodeCell(object sender, CustomDrawNodeCellEventArgs e)
+		{
+			JobPropertyValue jobData = e.Node.Tag as JobPropertyValue;
+			if (jobData != null && jobData.JobNodeType == JobNodeType.Job)
+			{
+				e.Graphics.FillRectangle(System.Drawing.SystemBrushes.Window, e.Bounds);
+				using (var font = new System.Drawing.Font(treeListJob.Font, System.Drawing.FontStyle.Bold))
+					TextRenderer.DrawText(e.Graphics, e.CellText, font, e.Bounds, System.Drawing.SystemColors.WindowText, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+				e.Handled = true;
+			}
+		}
+
 		#endregion
 
 		#region public properties

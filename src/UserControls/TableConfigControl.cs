@@ -79,6 +79,21 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                 }
             }
         }
+
+        /// <summary>
+        /// A section row, whose Value cell is merged into Property, shows the section name in bold
+        /// </summary>
+        void treeListTable_CustomDrawNodeCell(object sender, CustomDrawNodeCellEventArgs e)
+        {
+            TablePropertyValue tablePropertyValue = e.Node.Tag as TablePropertyValue;
+            if (tablePropertyValue != null && tablePropertyValue.TableNodeType == TableNodeType.Section)
+            {
+                e.Graphics.FillRectangle(SystemBrushes.Window, e.Bounds);
+                using (Font font = new Font(treeListTable.Font, FontStyle.Bold))
+                    TextRenderer.DrawText(e.Graphics, e.CellText, font, e.Bounds, SystemColors.WindowText, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+                e.Handled = true;
+            }
+        }
         #endregion
         protected override void OnLoad(EventArgs e)
         {

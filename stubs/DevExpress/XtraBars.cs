@@ -323,7 +323,7 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>A context menu of links, opened by ShowPopup; it shows the items' current caption and Enabled.</summary>
-    public class PopupMenu : Component, ISupportInitialize
+    public class PopupMenu : Component, ISupportInitialize, DevExpress.XtraEditors.IDXDropDownControl
     {
         private readonly List<LinkPersistInfo> _linksPersistInfo = new List<LinkPersistInfo>();
         private ContextMenuStrip _menu;
