@@ -96,7 +96,7 @@ namespace DevExpress.XtraEditors
             set
             {
                 _splitterPosition = value;
-                PerformLayout();
+                _LayoutPanels();
             }
         }
 
@@ -111,6 +111,11 @@ namespace DevExpress.XtraEditors
         protected override void OnLayout(LayoutEventArgs levent)
         {
             base.OnLayout(levent);
+            _LayoutPanels();
+        }
+
+        private void _LayoutPanels()
+        {
             int position = Math.Max(_panel1.MinSize, Math.Min(_splitterPosition, Width - SplitterWidth - _panel2.MinSize));
             _panel1.SetBounds(0, 0, position, Height);
             _panel2.SetBounds(position + SplitterWidth, 0, Math.Max(0, Width - position - SplitterWidth), Height);
