@@ -24,12 +24,16 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
         private static readonly string[] _lineColumns = { "FromX", "FromY", "ToX", "ToY" };
 
         /// <summary>
-        /// Throws a readable error when the source file (or folder) is not given or does not exist.
+        /// False when no source is chosen yet (an empty path: a new job's source), which reads as no data;
+        /// throws a readable error when the path is null or the file (or folder) does not exist.
         /// </summary>
-        public static void CheckSource(string path, bool isFolder)
+        public static bool CheckSource(string path, bool isFolder)
         {
-            if (string.IsNullOrEmpty(path) || !(isFolder ? Directory.Exists(path) : File.Exists(path)))
+            if (path == string.Empty)
+                return false;
+            if (path == null || !(isFolder ? Directory.Exists(path) : File.Exists(path)))
                 throw new FileNotFoundException(string.Format("The source \"{0}\" does not exist.", path), path);
+            return true;
         }
 
         /// <summary>

@@ -18,7 +18,8 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
 
         public DataSet ParseData()
         {
-            DataParserHelper.CheckSource(_path, false);
+            if (!DataParserHelper.CheckSource(_path, false))
+                return new DataSet();
             DataTable entities = DataParserHelper.ReadLayers(_path).Tables[0];
             DataSet ds = new DataSet();
             foreach (DataRow row in entities.Rows)

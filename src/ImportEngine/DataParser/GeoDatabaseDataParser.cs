@@ -17,7 +17,8 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
 
         public DataSet ParseData()
         {
-            DataParserHelper.CheckSource(_path, true);
+            if (!DataParserHelper.CheckSource(_path, true))
+                return new DataSet();
             return DataParserHelper.ReadLayers(_path);
         }
 

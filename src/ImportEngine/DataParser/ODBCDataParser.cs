@@ -23,7 +23,8 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
 
         public DataSet ParseData()
         {
-            DataParserHelper.CheckSource(_path, false);
+            if (!DataParserHelper.CheckSource(_path, false))
+                return new DataSet();
             DataSet ds = new DataSet();
             using (OdbcConnection connection = _Open())
             {

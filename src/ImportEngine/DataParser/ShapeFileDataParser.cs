@@ -21,7 +21,8 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
 
         public DataSet ParseData()
         {
-            DataParserHelper.CheckSource(_path, false);
+            if (!DataParserHelper.CheckSource(_path, false))
+                return new DataSet();
             DataSet ds = DataParserHelper.ReadLayers(_path, _GetProjectionOption("-t_srs"));
             ds.Tables[0].TableName = Path.GetFileNameWithoutExtension(_path);
             if (ds.Tables[0].Rows.Count == 0)

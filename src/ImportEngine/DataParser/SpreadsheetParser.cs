@@ -26,7 +26,8 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
         /// </summary>
         public DataSet ParseData()
         {
-            DataParserHelper.CheckSource(_path, false);
+            if (!DataParserHelper.CheckSource(_path, false))
+                return new DataSet();
             DataSet ds = new DataSet();
             using (FileStream stream = File.OpenRead(_path))
             {

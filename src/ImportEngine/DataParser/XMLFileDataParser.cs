@@ -20,7 +20,8 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
         /// </summary>
         public DataSet ParseData()
         {
-            DataParserHelper.CheckSource(_path, false);
+            if (!DataParserHelper.CheckSource(_path, false))
+                return new DataSet();
             DataSet ds = new DataSet();
             if (File.Exists(Path.ChangeExtension(_path, "pfs")))
                 ds.ReadXmlSchema(Path.ChangeExtension(_path, "pfs"));
