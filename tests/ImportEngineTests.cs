@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
 using LANNOLOR.Amelia.Tools.ImportTool.ImportEngine;
+using LANNOLOR.Amelia.Tools.ImportUI;
 using LANNOLOR.Amelia.Tools.ImportUI.Data;
 using LANNOLOR.Amelia.Tools.ImportUI.DataProvider;
 using Xunit;
@@ -119,11 +120,11 @@ namespace ImportUI.Tests
             job.JobProps.Add(new JobPropertyValue { JobNodeType = JobNodeType.JobPropertyVariable, Property = "Source", Value = "double" });
             SectionConfiguration section = new SectionConfiguration { Section = new TablePropertyValue { TableNodeType = TableNodeType.Section, Property = "s1", Value = "False" } };
             section.SectionProps.Add(new TablePropertyValue { TableNodeType = TableNodeType.Field, Property = "MUID", Value = "ID + 'x'", IsExpression = true });
-            JobFile file = new JobFile { Jobs = { new JobFile.Job { JobConfig = job, Sections = { section } } } };
+            var file = new AdvanceImportForm.AdvanceJobs { Jobs = new List<AdvanceImportForm.Job> { new AdvanceImportForm.Job(job, new List<SectionConfiguration> { section }) } };
 
             StringWriter writer = new StringWriter();
-            new XmlSerializer(typeof(JobFile)).Serialize(writer, file);
-            JobFile.Job loaded = ((JobFile)new XmlSerializer(typeof(JobFile)).Deserialize(new StringReader(writer.ToString()))).Jobs.Single();
+            new XmlSerializer(typeof(AdvanceImportForm.AdvanceJobs)).Serialize(writer, file);
+            AdvanceImportForm.Job loaded = ((AdvanceImportForm.AdvanceJobs)new XmlSerializer(typeof(AdvanceImportForm.AdvanceJobs)).Deserialize(new StringReader(writer.ToString()))).Jobs.Single();
 
             Assert.Equal("Job1", loaded.JobConfig.Job.Property);
             Assert.Equal("Replace", loaded.JobConfig["JobMode"].Value);
@@ -133,22 +134,6 @@ namespace ImportUI.Tests
             TablePropertyValue assignment = loaded.Sections.Single().GetAllPropertyValuesByType(TableNodeType.TableProperty).Single();
             Assert.Equal(new object[] { "False", "MUID", "ID + 'x'", true },
                          new object[] { loaded.Sections[0].Section.Value, assignment.Property, assignment.Value, assignment.IsExpression });
-        }
-
-        /// <summary>
-        /// The shape of the Advanced form's job file.
-        /// </summary>
-        [XmlRoot("Jobs")]
-        public class JobFile
-        {
-            public List<Job> Jobs { get; set; } = new List<Job>();
-
-            public class Job
-            {
-                public JobConfiguration JobConfig { get; set; }
-
-                public List<SectionConfiguration> Sections { get; set; } = new List<SectionConfiguration>();
-            }
         }
     }
 }

@@ -13,7 +13,7 @@ namespace ImportUI.Tests
     {
         protected readonly string Folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             Directory.Delete(Folder, true);
         }

@@ -14,7 +14,7 @@ namespace ImportUI.Tests
     public class TreeListSelectionHelperTests
     {
         [Fact]
-        public void CopyWritesTheFlagLineAndTheSelectedRowsAsShown()
+        public void CopyWritesTheFlagLineAndTheSelectedRowsAsShownIndentedByLevel()
         {
             var tree = new CellMergeTreeList(null);
             var property = new TreeListColumn();
@@ -32,13 +32,13 @@ namespace ImportUI.Tests
             tree.Selection.Add(other);
             tree.Selection.Add(type);
 
-            string text = _OnStaThread(() =>
+            string text = OnStaThread(() =>
             {
                 TreeListSelectionHelper.CopySelectedToClipboard(JobSectionCopyPasteFlag.JobCopyOperationFlag, tree);
                 return Clipboard.GetText();
             });
 
-            Assert.Equal("JobCopyOperation\r\nFri day\tDay\r\nFalse\tJob2", text);
+            Assert.Equal("JobCopyOperation\r\n\tFri day\tDay\r\nFalse\tJob2", text);
         }
 
         [Fact]
@@ -57,7 +57,7 @@ namespace ImportUI.Tests
             Assert.Equal(new[] { open, child, closed }, tree.Selection.ToArray());
         }
 
-        private static T _OnStaThread<T>(Func<T> action)
+        internal static T OnStaThread<T>(Func<T> action)
         {
             T result = default(T);
             Exception error = null;

@@ -68,8 +68,12 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
             TreeListColumn[] columns = new TreeListColumn[tree.VisibleColumns.Count];
             for (int i = 0; i < tree.VisibleColumns.Count; i++)
                 columns[i] = tree.GetColumnByVisibleIndex(i);
+            // Rows below the top selected level are indented by a tab a level, as the paste reads them.
+            int topLevel = int.MaxValue;
             foreach (TreeListNode node in tree.Selection)
-                copy += GetNodeText(node, columns) + "\r\n";
+                topLevel = Math.Min(topLevel, node.Level);
+            foreach (TreeListNode node in tree.Selection)
+                copy += new string('\t', node.Level - topLevel) + GetNodeText(node, columns) + "\r\n";
             // The last line break is trimmed, so two selected rows give "flag\r\nrow1\r\nrow2".
             if (copy.EndsWith("\r\n"))
                 copy = copy.Remove(copy.Length - "\r\n".Length, "\r\n".Length);

@@ -1,0 +1,129 @@
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using DevExpress.XtraTreeList.Columns;
+using DevExpress.XtraTreeList.Nodes;
+using LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser;
+using LANNOLOR.Amelia.Tools.ImportUI;
+using LANNOLOR.Amelia.Tools.ImportUI.Data;
+using LANNOLOR.Amelia.Tools.ImportUI.Properties;
+using LANNOLOR.Amelia.Tools.ImportUI.UserControls;
+using Microsoft.Practices.CompositeUI;
+using Xunit;
+using static ImportUI.Tests.ImportEngineTests;
+
+namespace ImportUI.Tests
+{
+    /// <summary>
+    /// The Advanced import manager as the shell opens it, its jobs and sections made in its editors.
+    /// </summary>
+    public class AdvanceImportFormTests : TestShell
+    {
+        private AdvanceImportForm _view;
+        private JobConfigControl _jobs;
+        private CellMergeTreeList _jobTree;
+
+        private void _Open()
+        {
+            WorkItem workItem;
+            _view = Open<AdvanceImportForm>("Advanced import manager", out workItem);
+            _jobs = Part<JobConfigControl>(_view, "jobConfigControl1");
+            _jobTree = Part<CellMergeTreeList>(_jobs, "treeListJob");
+        }
+
+        private TreeListNode _AddJob()
+        {
+            Part<SimpleButton>(_jobs, "simpleButtonAddJob").PerformClick();
+            return _jobTree.Nodes.Last();
+        }
+
+        private static TreeListNode _Row(TreeListNode parent, string property)
+        {
+            return parent.Nodes.Cast<TreeListNode>().First(x => ((dynamic)x.Tag).Property == property);
+        }
+
+        private void _Click(string barItem)
+        {
+            Part<BarButtonItem>(_view, barItem).PerformClick();
+        }
+
+        [Fact]
+        public void VerifyNamesAnEmptyJobSourceAndPassesTheCompletedJobWhichRuns()
+        {
+            _Open();
+            TreeListNode job = _AddJob();
+            _Click("barButtonCheck");
+            Assert.Contains(Resources.AdvancedImportForm_JobSource_Empty, File.ReadAllText(Path.Combine(Path.GetTempPath(), "error.log")));
+            Assert.False(Part<BarButtonItem>(_view, "barButtonRun").Enabled);
+
+            new SpreadsheetParser(PathOf("pipes.xlsx")).SaveData(Pipes(new[] { "ID" }, new object[] { "C7" }, new object[] { "C8" }));
+            Edit(_jobTree, _Row(job, "Source"), Part<TreeListColumn>(_jobs, "columnValue"), null);
+            _jobTree.ShowEditor();
+            var browse = (ButtonEdit)_jobTree.ActiveEditor;
+            Answer(PathOf("pipes.xlsx"));
+            browse.PerformClick(browse.Properties.Buttons[0]);
+            var sections = Part<TableConfigControl>(_view, "tableConfigControl1");
+            var sectionTree = Part<CellMergeTreeList>(sections, "treeListTable");
+            var value = Part<TreeListColumn>(sections, "treeListColumnValue");
+            Part<SimpleButton>(sections, "simpleButtonAddSection").PerformClick();
+            TreeListNode section = sectionTree.Nodes.Last();
+            Edit(sectionTree, _Row(section, "Source"), value, "Pipes");
+            Edit(sectionTree, _Row(section, "Target"), value, "am_Curve");
+            Part<SimpleButton>(sections, "simpleButtonAddAssign").PerformClick();
+            TreeListNode assignment = _Row(section, "Assignment").Nodes.Cast<TreeListNode>().Last();
+            Edit(sectionTree, assignment, Part<TreeListColumn>(sections, "treeListColumnProperty"), "MUID");
+            Edit(sectionTree, assignment, value, "ID");
+            _Click("barButtonCheck");
+            Answer("OK");
+            _Click("barButtonRun");
+
+            Assert.NotNull(Database.DataSource.GetRows("am_Curve").Rows.Find("C8"));
+        }
+
+        [Fact]
+        public void JobFileSavedAfterAMoveKeepsTheMovedOrder()
+        {
+            _Open();
+            _AddJob();
+            _jobTree.FocusedNode = _AddJob();
+            var move = Part<ButtonEdit>(_jobs, "buttonEditMove");
+            move.PerformClick(move.Properties.Buttons.First(x => (string)x.Tag == "Up"));
+            Answer(PathOf("jobs.xml"));
+            _Click("barButtonSave");
+
+            using (var reader = new StreamReader(PathOf("jobs.xml")))
+            {
+                var saved = (AdvanceImportForm.AdvanceJobs)new XmlSerializer(typeof(AdvanceImportForm.AdvanceJobs)).Deserialize(reader);
+                Assert.Equal(new[] { "Job2", "Job1" }, saved.Jobs.Select(x => x.JobConfig.Job.Property));
+            }
+        }
+
+        [Fact]
+        public void CopiedJobRowsPasteBackWithTheirVariables()
+        {
+            TreeListSelectionHelperTests.OnStaThread(() =>
+            {
+                _Open();
+                TreeListNode job = _AddJob();
+                Part<SimpleButton>(_jobs, "simpleButtonAddVar").PerformClick();
+                TreeListNode variables = _Row(job, "Variables");
+                TreeListNode variable = variables.Nodes.Cast<TreeListNode>().Single();
+                Edit(_jobTree, variable, Part<TreeListColumn>(_jobs, "columnAttr"), "rate");
+                Edit(_jobTree, variable, Part<TreeListColumn>(_jobs, "columnValue"), "double");
+                _jobTree.Selection.Clear();
+                _jobTree.Selection.Add(new ArrayList { variables, variable });
+                Part<BarButtonItem>(_jobs, "barButtonItemCopy").PerformClick();
+
+                _jobTree.FocusedNode = _AddJob();
+                Part<BarButtonItem>(_jobs, "barButtonItemPaste").PerformClick();
+
+                JobPropertyValue pasted = _jobs.GetActiveJobConfiguration().JobProps.Single(x => x.JobNodeType == JobNodeType.JobPropertyVariable);
+                Assert.Equal(new[] { "Job2", "rate", "double" }, new[] { _jobs.GetActiveJobConfiguration().Job.Property, pasted.Property, pasted.Value });
+                return 0;
+            });
+        }
+    }
+}
