@@ -84,6 +84,24 @@ namespace ImportUI.Tests
         }
 
         [Fact]
+        public void DeletedLastAssignmentOfASectionIsGoneFromThatSection()
+        {
+            _Open();
+            _AddJob();
+            var sections = Part<TableConfigControl>(_view, "tableConfigControl1");
+            var sectionTree = Part<CellMergeTreeList>(sections, "treeListTable");
+            Part<SimpleButton>(sections, "simpleButtonAddSection").PerformClick();
+            Part<SimpleButton>(sections, "simpleButtonAddAssign").PerformClick();
+            TreeListNode assignment = sectionTree.FocusedNode;
+            Part<SimpleButton>(sections, "simpleButtonAddSection").PerformClick();
+
+            sectionTree.FocusedNode = assignment;
+            Part<BarButtonItem>(sections, "barButtonItemDelete").PerformClick();
+
+            Assert.DoesNotContain(assignment.Tag, sections.GetCurrentJobSections()[0].SectionProps);
+        }
+
+        [Fact]
         public void JobFileSavedAfterAMoveKeepsTheMovedOrder()
         {
             _Open();

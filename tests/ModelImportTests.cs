@@ -122,7 +122,6 @@ namespace ImportUI.Tests
             };
             section.SectionProps.Add(new TablePropertyValue { TableNodeType = TableNodeType.Property, Property = "Source", Value = source });
             section.SectionProps.Add(new TablePropertyValue { TableNodeType = TableNodeType.Property, Property = "Target", Value = target });
-            section.SectionProps.Add(new TablePropertyValue { TableNodeType = TableNodeType.Property, Property = "SelectionMode", Value = "Replace" });
             foreach (string row in rows)
             {
                 // "Property=Value" for a property, "target<-source" for an assignment
@@ -161,6 +160,27 @@ namespace ImportUI.Tests
             Assert.Equal(new[] { "N1", "N2", "N3", "N9", "N8" }, _Muids("am_Node"));
             Assert.Equal("LINESTRING (3 3, 2 2)", _Row("am_Link", "L9")["geometry"]);
             Assert.Equal(new[] { "C1", "C2" }, _Muids("am_Curve"));
+        }
+
+        [Fact]
+        public void EachSectionConvertsByItsOwnSelectionMode()
+        {
+            JobConfiguration job = new JobConfiguration { Job = _JobRow(JobNodeType.Job, "Job1", "True") };
+            job.JobProps.Add(_JobRow(JobNodeType.JobProperty, "TargetType", "AmeliaDB"));
+            job.JobProps.Add(_JobRow(JobNodeType.JobProperty, "JobMode", "Replace"));
+            List<SectionConfiguration> sections = new List<SectionConfiguration>
+            {
+                _Section("curves", true, "Pipes", "am_Curve", "SelectionMode=Update", "MUID<-ID", "MaxLevel<-Level"),
+                _Section("nodes", true, "Pipes", "am_Node", "SelectionMode=Append", "MUID<-ID")
+            };
+            DataSet source = Pipes(new[] { "ID", "Level:Double" }, new object[] { "C1", 7.0 });
+
+            Converter converter = Converter.CreateConvert(job, sections);
+            converter.Convert(new ADataSet { Data = source }, new ADataSet { Data = _model }, converter.TransferMode);
+
+            Assert.Equal(new[] { "C1", "C2" }, _Muids("am_Curve"));
+            Assert.Equal(7.0, _Row("am_Curve", "C1")["MaxLevel"]);
+            Assert.Equal(new[] { "N1", "N2", "N3", "C1" }, _Muids("am_Node"));
         }
     }
 }

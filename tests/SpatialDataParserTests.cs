@@ -103,11 +103,12 @@ namespace ImportUI.Tests
             links.Rows.Add(0, 0, 3, 4, new DateTime(2024, 1, 2, 10, 30, 0));
             ds.Tables.Add("plain").Columns.Add("n", typeof(int));
             ds.Tables["plain"].Rows.Add(5);
-            parser.SaveData(ds);
-            parser.SaveData(ds);
+            GeoDatabaseDataParser target = new GeoDatabaseDataParser(Directory.CreateDirectory(PathOf("new.gdb")).FullName);
+            target.SaveData(ds);
+            target.SaveData(ds);
 
-            DataSet back = parser.ParseData();
-            Assert.Equal(new[] { "features", "links", "plain" }, back.Tables.Cast<DataTable>().Select(t => t.TableName));
+            DataSet back = target.ParseData();
+            Assert.Equal(new[] { "links", "plain" }, back.Tables.Cast<DataTable>().Select(t => t.TableName));
             Assert.Equal(new object[] { "MULTILINESTRING ((0 0,3 4))", new DateTime(2024, 1, 2, 10, 30, 0) }, back.Tables["links"].Rows.Cast<DataRow>().Single().ItemArray);
             Assert.Equal(new object[] { 5 }, back.Tables["plain"].Rows.Cast<DataRow>().Single().ItemArray);
         }

@@ -12,8 +12,8 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine
     /// <summary>
     /// Converts source tables into target tables by mapping groups, one per table mapping or job section.
     /// The target is the model database (written in place by the transfer mode) or a DataSet (created when
-    /// null) for file targets and previews. The transfer mode passed to Convert applies to every group; it is
-    /// the form's mode or the job's JobMode, and the groups report it (a section's SelectionMode is not used).
+    /// null) for file targets and previews. A job section's group writes by the section's SelectionMode; every
+    /// other group by the transfer mode passed to Convert (the form's mode or the job's JobMode).
     /// </summary>
     public partial class Converter
     {
@@ -119,8 +119,8 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine
 
         /// <summary>
         /// Creates a converter for a job: its TransferMode is the JobMode, geometry is built when the
-        /// TargetType needs it, and there is one mapping group per enabled section, in order (none when
-        /// the job is disabled). Assignments to enabled job variables compute the variables, which the
+        /// TargetType needs it, and there is one mapping group per enabled section, in order, with the section's
+        /// SelectionMode as its transfer mode (none when the job is disabled). Assignments to enabled job variables compute the variables, which the
         /// expressions, the Filter and the Sort may use.
         /// </summary>
         public static Converter CreateConvert(JobConfiguration job, List<SectionConfiguration> sections)
@@ -161,6 +161,9 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine
                     Sort = _GetValue(section["Sort"]),
                     Distinct = section["Distinct"] != null ? section["Distinct"].Value ?? string.Empty : null
                 };
+                TransferMode selectionMode;
+                if (Enum.TryParse(_GetValue(section["SelectionMode"]), out selectionMode))
+                    group.SelectionMode = group.TransferMode = selectionMode;
                 foreach (TablePropertyValue assignment in section.GetAllPropertyValuesByType(TableNodeType.Field))
                 {
                     if (string.IsNullOrEmpty(assignment.Property) || string.IsNullOrEmpty(assignment.Value))
@@ -260,7 +263,7 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine
             List<string> clearedTables = new List<string>();
             foreach (MappingGroup group in MappingGroups)
             {
-                group.TransferMode = mode;
+                group.TransferMode = group.SelectionMode ?? mode;
                 group.EffectedImportedDataCount = 0;
                 GroupRows rows = _ReadRows(src, group);
                 if (container != null)

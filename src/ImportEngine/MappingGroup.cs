@@ -44,6 +44,11 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine
         public TransferMode TransferMode { get; internal set; }
 
         /// <summary>
+        /// The job section's own transfer mode (its SelectionMode), or null when the group takes the mode passed to Convert.
+        /// </summary>
+        internal TransferMode? SelectionMode { get; set; }
+
+        /// <summary>
         /// Gets the number of target rows the last conversion inserted or changed.
         /// </summary>
         public int EffectedImportedDataCount { get; internal set; }

@@ -856,6 +856,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
             var focusedJobData = treeListTable.FocusedNode.Tag as TablePropertyValue;
             if (focusedJobData != null)
             {
+                var sectionNode = _GetActiveSectionNode();
                 treeListTable.Nodes.Remove(treeListTable.FocusedNode);
                 if (focusedJobData.TableNodeType == TableNodeType.Section)
                 {
@@ -868,7 +869,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                 }
                 else
                 {
-                    var sectionCofiguration = _GetCurrentSectionConfiguration(_GetActiveSectionNode());
+                    var sectionCofiguration = _GetCurrentSectionConfiguration(sectionNode);
                     if (sectionCofiguration != null)
                     {
                         sectionCofiguration.SectionProps.Remove(focusedJobData);

@@ -301,15 +301,17 @@ namespace DevExpress.XtraTreeList
             _nodes.Clear();
         }
 
-        /// <summary>The node's place among its siblings.</summary>
+        /// <summary>The node's place among its siblings; -1 for a null node or a node in no collection.</summary>
         public int GetNodeIndex(TreeListNode node)
         {
-            return node.Owner.IndexOf(node);
+            return node != null && node.Owner != null ? node.Owner.IndexOf(node) : -1;
         }
 
         /// <summary>Moves the node to that place among its siblings.</summary>
         public void SetNodeIndex(TreeListNode node, int index)
         {
+            if (node == null)
+                return;
             TreeListNodes owner = node.Owner;
             owner.Detach(node);
             owner.Insert(Math.Max(0, Math.Min(index, owner.Count)), node);

@@ -3,7 +3,7 @@
  * (the model database from its file, the setup accessor with the map projection, the map view accessor),
  * loads the module through its start class and shows a main window whose Tools menu opens the module's
  * views in floating windows. When the module fires DataBaseChanged, it writes the model database back to
- * its file.
+ * its file. Its own folder goes first on PATH, so that the notepad.exe stand-in beside it shows the error log.
  */
 using System;
 using System.Configuration;
@@ -30,6 +30,7 @@ namespace LANNOLOR.Amelia.Shell
         public static void Main(string[] args)
         {
             Application.EnableVisualStyles();
+            Environment.SetEnvironmentVariable("PATH", AppDomain.CurrentDomain.BaseDirectory + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
             string databasePath = args.Length > 0 ? args[0] : ConfigurationManager.AppSettings["ModelDatabase"];
             var database = new ModelDatabase(Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, databasePath)));
 

@@ -1,4 +1,6 @@
 using System.Data;
+using System.IO;
+using System.Linq;
 
 namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
 {
@@ -23,10 +25,13 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
         }
 
         /// <summary>
-        /// Writes each table as a feature class (a table when it has no geometry), replacing one of the same name.
+        /// Writes each table as a feature class (a table when it has no geometry), replacing one of the same name;
+        /// an empty folder (a new .gdb folder made in the folder browser) becomes a new geodatabase.
         /// </summary>
         public void SaveData(DataSet ds)
         {
+            if (Directory.Exists(_path) && !Directory.EnumerateFileSystemEntries(_path).Any())
+                Directory.Delete(_path);
             foreach (DataTable table in ds.Tables)
             {
                 DataParserHelper.WriteLayer(table, _path, table.TableName, "-f", "OpenFileGDB", "-overwrite");
