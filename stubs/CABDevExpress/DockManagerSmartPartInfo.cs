@@ -8,15 +8,10 @@ using Microsoft.Practices.CompositeUI.SmartParts;
 
 namespace DevExpress.XtraBars.Docking
 {
-    /// <summary>Where a dock panel sits: floating, or docked to a side or filling its container.</summary>
+    /// <summary>Where a dock panel sits; every view here floats.</summary>
     public enum DockingStyle
     {
-        Float,
-        Top,
-        Bottom,
-        Left,
-        Right,
-        Fill
+        Float
     }
 }
 

@@ -17,7 +17,7 @@ namespace DevExpress.XtraEditors.Controls
 
     public enum FilterButtonShowMode { Default, SmartTag }
 
-    public enum ExceptionMode { DisplayError, ThrowException, NoAction, Ignore }
+    public enum ExceptionMode { DisplayError }
 
     /// <summary>A button of a button editor; its Tag or Caption tells the handlers which one was pressed.</summary>
     public class EditorButton
@@ -43,7 +43,6 @@ namespace DevExpress.XtraEditors.Controls
             IsLeft = isLeft;
             ImageLocation = imageLocation;
             Image = image;
-            Shortcut = shortcut;
             Appearance = appearance;
             ToolTip = toolTip;
             Tag = tag;
@@ -59,7 +58,6 @@ namespace DevExpress.XtraEditors.Controls
         public bool IsLeft { get; set; }
         public ImageLocation ImageLocation { get; set; }
         public Image Image { get; set; }
-        public KeyShortcut Shortcut { get; set; }
         public AppearanceObject Appearance { get; set; }
         public string ToolTip { get; set; }
         public object Tag { get; set; }

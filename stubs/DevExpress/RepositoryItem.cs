@@ -12,7 +12,7 @@ using DevExpress.XtraEditors.ViewInfo;
 
 namespace DevExpress.XtraEditors.Controls
 {
-    public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
+    public enum BorderStyles { Default, NoBorder, Simple, Office2003 }
 }
 
 namespace DevExpress.XtraEditors.Repository

@@ -11,11 +11,11 @@ namespace DevExpress.Utils
 {
     public enum HorzAlignment { Default, Near, Center, Far }
 
-    public enum VertAlignment { Default, Top, Center, Bottom }
+    public enum VertAlignment { Default, Top }
 
-    public enum Trimming { Default, None, Character, Word, EllipsisCharacter, EllipsisWord, EllipsisPath }
+    public enum Trimming { Default, None }
 
-    public enum WordWrap { Default, Wrap, NoWrap }
+    public enum WordWrap { Default, Wrap }
 
     public class AppearanceOptions
     {
@@ -73,7 +73,7 @@ namespace DevExpress.Utils
 
 namespace DevExpress.Utils.Drawing
 {
-    public enum ObjectState { Normal, Hot, Pressed, Disabled, Selected }
+    public enum ObjectState { Normal, Pressed, Disabled }
 
     /// <summary>Wraps the Graphics that a painter draws on.</summary>
     public class GraphicsCache : IDisposable
