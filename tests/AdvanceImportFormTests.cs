@@ -1,9 +1,11 @@
 using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using System.Xml.Serialization;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
+using DevExpress.XtraTab;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 using LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser;
@@ -50,15 +52,9 @@ namespace ImportUI.Tests
             Part<BarButtonItem>(_view, barItem).PerformClick();
         }
 
-        [Fact]
-        public void VerifyNamesAnEmptyJobSourceAndPassesTheCompletedJobWhichRuns()
+        /// <summary>Completes a new job: an Excel source and a section that maps its ID to am_Curve's MUID.</summary>
+        private void _CompleteJob(TreeListNode job)
         {
-            _Open();
-            TreeListNode job = _AddJob();
-            _Click("barButtonCheck");
-            Assert.Contains(Resources.AdvancedImportForm_JobSource_Empty, File.ReadAllText(Path.Combine(Path.GetTempPath(), "error.log")));
-            Assert.False(Part<BarButtonItem>(_view, "barButtonRun").Enabled);
-
             new SpreadsheetParser(PathOf("pipes.xlsx")).SaveData(Pipes(new[] { "ID" }, new object[] { "C7" }, new object[] { "C8" }));
             Edit(_jobTree, _Row(job, "Source"), Part<TreeListColumn>(_jobs, "columnValue"), null);
             _jobTree.ShowEditor();
@@ -76,11 +72,57 @@ namespace ImportUI.Tests
             TreeListNode assignment = _Row(section, "Assignment").Nodes.Cast<TreeListNode>().Last();
             Edit(sectionTree, assignment, Part<TreeListColumn>(sections, "treeListColumnProperty"), "MUID");
             Edit(sectionTree, assignment, value, "ID");
+        }
+
+        [Fact]
+        public void VerifyNamesAnEmptyJobSourceAndPassesTheCompletedJobWhichRuns()
+        {
+            _Open();
+            TreeListNode job = _AddJob();
+            _Click("barButtonCheck");
+            Assert.Contains(Resources.AdvancedImportForm_JobSource_Empty, File.ReadAllText(Path.Combine(Path.GetTempPath(), "error.log")));
+            Assert.False(Part<BarButtonItem>(_view, "barButtonRun").Enabled);
+
+            _CompleteJob(job);
             _Click("barButtonCheck");
             Answer("OK");
             _Click("barButtonRun");
 
             Assert.NotNull(Database.DataSource.GetRows("am_Curve").Rows.Find("C8"));
+        }
+
+        [Fact]
+        public void TargetPreviewAfterCheckShowsTheActiveJobsConvertedRows()
+        {
+            _Open();
+            _CompleteJob(_AddJob());
+            _Click("barButtonCheck");
+            _Click("barButtonItemTargetPreview");
+
+            var tabs = Application.OpenForms.OfType<FormShowSource>().Single().Controls.OfType<XtraTabControl>().Single();
+            var grid = (DataGridView)tabs.TabPages.Cast<TabPage>().Single(x => x.Text.StartsWith("am_Curve")).Controls[0];
+            Assert.Equal(new object[] { "C7", "C8" }, grid.Rows.Cast<DataGridViewRow>().Where(x => !x.IsNewRow).Select(x => x.Cells["MUID"].Value));
+        }
+
+        [Fact]
+        public void SavedJobFileLoadsBackIntoANewViewWithItsJobsSectionsAndValues()
+        {
+            _Open();
+            TreeListNode job = _AddJob();
+            Edit(_jobTree, _Row(job, "JobMode"), Part<TreeListColumn>(_jobs, "columnValue"), "Replace");
+            _CompleteJob(job);
+            Answer(PathOf("jobs.xml"));
+            _Click("barButtonSave");
+
+            _Open();
+            Answer(PathOf("jobs.xml"));
+            _Click("barButtonLoad");
+
+            JobConfiguration loaded = _jobs.GetActiveJobConfiguration();
+            SectionConfiguration section = Part<TableConfigControl>(_view, "tableConfigControl1").GetCurrentJobSections().Single();
+            Assert.Equal(new[] { "Job1", "Replace", PathOf("pipes.xlsx") }, new[] { loaded.Job.Property, loaded["JobMode"].Value, loaded["Source"].Value });
+            Assert.Equal(new[] { "Pipes", "am_Curve", "ID" },
+                         new[] { section["Source"].Value, section["Target"].Value, section.GetAllPropertyValuesByType(TableNodeType.Field).Single().Value });
         }
 
         [Fact]
@@ -122,7 +164,7 @@ namespace ImportUI.Tests
         [Fact]
         public void CopiedJobRowsPasteBackWithTheirVariables()
         {
-            TreeListSelectionHelperTests.OnStaThread(() =>
+            OnStaThread(() =>
             {
                 _Open();
                 TreeListNode job = _AddJob();

@@ -1,5 +1,4 @@
 using System.Data;
-using System.IO;
 using System.Linq;
 using LANNOLOR.Amelia.DataModule.Services;
 using LANNOLOR.Amelia.Tools.ImportTool.ImportEngine;
@@ -18,8 +17,7 @@ namespace ImportUI.Tests
 
         public AmeliaDatabaseDataProviderTests()
         {
-            File.Copy(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Data", "ModelDatabase.xml"), PathOf("model.xml"));
-            _model = new ModelDatabase(PathOf("model.xml"));
+            _model = CopyOfModel();
         }
 
         [Fact]

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.IO;
 using System.Linq;
-using System.Xml.Serialization;
 using LANNOLOR.Amelia.Tools.ImportTool.ImportEngine;
 using LANNOLOR.Amelia.Tools.ImportUI;
 using LANNOLOR.Amelia.Tools.ImportUI.Data;
@@ -110,30 +108,6 @@ namespace ImportUI.Tests
             converter.Convert(new ADataSet { Data = source }, target, TransferMode.Append);
 
             Assert.Equal(new[] { "P1", "P2" }, ((DataSet)target.Data).Tables["Out"].Rows.Cast<DataRow>().Select(x => x[0]));
-        }
-
-        [Fact]
-        public void JobFileKeepsJobsSectionsAndValues()
-        {
-            JobConfiguration job = new JobConfiguration { Job = new JobPropertyValue { JobNodeType = JobNodeType.Job, Property = "Job1", Value = "True" } };
-            job.JobProps.Add(new JobPropertyValue { JobNodeType = JobNodeType.JobProperty, Property = "JobMode", Value = "Replace" });
-            job.JobProps.Add(new JobPropertyValue { JobNodeType = JobNodeType.JobPropertyVariable, Property = "Source", Value = "double" });
-            SectionConfiguration section = new SectionConfiguration { Section = new TablePropertyValue { TableNodeType = TableNodeType.Section, Property = "s1", Value = "False" } };
-            section.SectionProps.Add(new TablePropertyValue { TableNodeType = TableNodeType.Field, Property = "MUID", Value = "ID + 'x'", IsExpression = true });
-            var file = new AdvanceImportForm.AdvanceJobs { Jobs = new List<AdvanceImportForm.Job> { new AdvanceImportForm.Job(job, new List<SectionConfiguration> { section }) } };
-
-            StringWriter writer = new StringWriter();
-            new XmlSerializer(typeof(AdvanceImportForm.AdvanceJobs)).Serialize(writer, file);
-            AdvanceImportForm.Job loaded = ((AdvanceImportForm.AdvanceJobs)new XmlSerializer(typeof(AdvanceImportForm.AdvanceJobs)).Deserialize(new StringReader(writer.ToString()))).Jobs.Single();
-
-            Assert.Equal("Job1", loaded.JobConfig.Job.Property);
-            Assert.Equal("Replace", loaded.JobConfig["JobMode"].Value);
-            Assert.Null(loaded.JobConfig["Source"]);
-            Assert.Equal(JobNodeType.Variable, loaded.JobConfig.JobProps[1].JobNodeType);
-            Assert.Contains("<JobNodeType>JobPropertyVariable</JobNodeType>", writer.ToString());
-            TablePropertyValue assignment = loaded.Sections.Single().GetAllPropertyValuesByType(TableNodeType.TableProperty).Single();
-            Assert.Equal(new object[] { "False", "MUID", "ID + 'x'", true },
-                         new object[] { loaded.Sections[0].Section.Value, assignment.Property, assignment.Value, assignment.IsExpression });
         }
     }
 }

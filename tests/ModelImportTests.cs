@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Data;
-using System.IO;
 using System.Linq;
 using LANNOLOR.Amelia.DataModule.Services;
 using LANNOLOR.Amelia.Tools.ImportTool.ImportEngine;
@@ -21,9 +20,7 @@ namespace ImportUI.Tests
 
         public ModelImportTests()
         {
-            string shipped = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Data", "ModelDatabase.xml");
-            File.Copy(shipped, PathOf("model.xml"));
-            _model = new ModelDatabase(PathOf("model.xml"));
+            _model = CopyOfModel();
         }
 
         private List<string> _Muids(string table)

@@ -5,6 +5,8 @@ using System.Xml.Serialization;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraRichEdit;
+using DevExpress.XtraTreeList.Columns;
+using DevExpress.XtraTreeList.Nodes;
 using LANNOLOR.Amelia.Tools.ImportTool.ImportEngine;
 using LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser;
 using LANNOLOR.Amelia.Tools.ImportUI;
@@ -66,6 +68,19 @@ namespace ImportUI.Tests
             DataTable nodes = Database.DataSource.GetRows("am_Node");
             Assert.Equal("POINT (3 4)", nodes.Rows.Find("N8")["geometry"]);
             Assert.Equal(5, nodes.Rows.Count);
+        }
+
+        [Fact]
+        public void UpdateAfterVerifyPreviewsTheConvertedValuesInTheGrid()
+        {
+            _grid.SetTreeData(Definition("Pipes", "am_Node", Field("ID", "MUID"), Field("X", "X"), Field("Y", "Y")));
+            _Verify();
+            Part<BarButtonItem>(_view, "barButtonUpdate").PerformClick();
+
+            var tree = Part<CellMergeTreeList>(_grid, "cellMergeTreeList");
+            TreeListNode first = tree.Nodes[0].FirstNode;
+            Assert.Equal(new object[] { "N7", "1", "2" }, tree.Columns.Cast<TreeListColumn>().Where(x => x.Caption == Resources.Import_Grid_Preview_Title)
+                                                               .Select(x => first.GetValue(x)));
         }
 
         [Fact]

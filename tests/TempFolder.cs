@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using LANNOLOR.Amelia.DataModule.Services;
 using Xunit;
 
 namespace ImportUI.Tests
@@ -21,6 +22,13 @@ namespace ImportUI.Tests
         protected string PathOf(string name)
         {
             return Path.Combine(Folder, name);
+        }
+
+        /// <summary>Loads a copy of the model database's shipped file, made in the folder.</summary>
+        protected ModelDatabase CopyOfModel()
+        {
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "ModelDatabase.xml"), PathOf("model.xml"));
+            return new ModelDatabase(PathOf("model.xml"));
         }
 
         // Converts GeoJSON text into the destination (format by its extension).

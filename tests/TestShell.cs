@@ -1,5 +1,5 @@
+using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -35,8 +35,7 @@ namespace ImportUI.Tests
 
         protected TestShell()
         {
-            File.Copy(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Data", "ModelDatabase.xml"), PathOf("model.xml"));
-            Database = new ModelDatabase(PathOf("model.xml"));
+            Database = CopyOfModel();
             RootWorkItem.Services.Add<IDataTableContainer>(Database);
             RootWorkItem.Services.Add<ISetupDataAccessor>(new SetupDataAccessor(null));
             RootWorkItem.Services.Add<IMapViewAccessor>(new MapViewAccessor());
@@ -94,6 +93,30 @@ namespace ImportUI.Tests
                 dialog.Controls.OfType<Button>().First(x => x.Text == answer).PerformClick();
             };
             timer.Start();
+        }
+
+        /// <summary>Runs the action on a thread of its own that can use the clipboard.</summary>
+        protected static T OnStaThread<T>(Func<T> action)
+        {
+            T result = default(T);
+            Exception error = null;
+            var thread = new System.Threading.Thread(() =>
+            {
+                try
+                {
+                    result = action();
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+            });
+            thread.SetApartmentState(System.Threading.ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (error != null)
+                throw new InvalidOperationException("Clipboard thread failed", error);
+            return result;
         }
 
         /// <summary>Edits a cell as a user does: focuses it, opens its editor, enters the value and posts it.</summary>
