@@ -129,9 +129,9 @@ namespace ImportUI.Tests
             Assert.Equal("Job1", loaded.JobConfig.Job.Property);
             Assert.Equal("Replace", loaded.JobConfig["JobMode"].Value);
             Assert.Null(loaded.JobConfig["Source"]);
-            Assert.Equal(JobNodeType.Variable, loaded.JobConfig.JobProps[1].JobNodeType);
+            Assert.Equal(JobNodeType.JobPropertyVariable, loaded.JobConfig.JobProps[1].JobNodeType);
             Assert.Contains("<JobNodeType>JobPropertyVariable</JobNodeType>", writer.ToString());
-            TablePropertyValue assignment = loaded.Sections.Single().GetAllPropertyValuesByType(TableNodeType.TableProperty).Single();
+            TablePropertyValue assignment = loaded.Sections.Single().GetAllPropertyValuesByType(TableNodeType.Field).Single();
             Assert.Equal(new object[] { "False", "MUID", "ID + 'x'", true },
                          new object[] { loaded.Sections[0].Section.Value, assignment.Property, assignment.Value, assignment.IsExpression });
         }

@@ -1,7 +1,7 @@
 namespace LANNOLOR.Amelia.Tools.ImportUI.Data
 {
     /// <summary>
-    /// The kind of a row of the job tree. Variable is the section editor's name for JobPropertyVariable.
+    /// The kind of a row of the job tree.
     /// </summary>
     public enum JobNodeType
     {
@@ -28,7 +28,6 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.Data
         /// <summary>
         /// A topology setting: Property is one of ImportPropertyJobTopologyConst, Value its setting.
         /// </summary>
-        JobPropertyTopology,
-        Variable = JobPropertyVariable
+        JobPropertyTopology
     }
 }

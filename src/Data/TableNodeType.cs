@@ -1,7 +1,7 @@
 namespace LANNOLOR.Amelia.Tools.ImportUI.Data
 {
     /// <summary>
-    /// The kind of a row of the section tree. TableProperty is the Advanced form's name for Field.
+    /// The kind of a row of the section tree.
     /// </summary>
     public enum TableNodeType
     {
@@ -20,7 +20,6 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.Data
         /// <summary>
         /// An assignment: Property is the target field or a job variable, Value a source field or an expression.
         /// </summary>
-        Field,
-        TableProperty = Field
+        Field
     }
 }

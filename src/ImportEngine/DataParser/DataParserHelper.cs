@@ -16,14 +16,6 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
     internal static class DataParserHelper
     {
         /// <summary>
-        /// The column that holds the geometry as WKT.
-        /// </summary>
-        public const string GeometryColumn = "geometry";
-
-        private static readonly string[] _pointColumns = { "X", "Y" };
-        private static readonly string[] _lineColumns = { "FromX", "FromY", "ToX", "ToY" };
-
-        /// <summary>
         /// False when no source is chosen yet (an empty path: a new job's source), which reads as no data;
         /// throws a readable error when the path is null or the file (or folder) does not exist.
         /// </summary>
@@ -45,7 +37,7 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
             try
             {
                 string layersFolder = Path.Combine(folder, "layers");
-                _Run(new[] { "-f", "CSV", layersFolder, source, "-lco", "GEOMETRY=AS_WKT", "-lco", "GEOMETRY_NAME=" + GeometryColumn, "-lco", "CREATE_CSVT=YES" }.Concat(options));
+                _Run(new[] { "-f", "CSV", layersFolder, source, "-lco", "GEOMETRY=AS_WKT", "-lco", "GEOMETRY_NAME=" + FunctionHelper.GeometryField, "-lco", "CREATE_CSVT=YES" }.Concat(options));
                 DataSet ds = new DataSet();
                 foreach (string csvFile in Directory.GetFiles(layersFolder, "*.csv").OrderBy(f => f, StringComparer.Ordinal))
                 {
@@ -70,7 +62,7 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
             {
                 string csvFile = Path.Combine(folder, "layer.csv");
                 string geometryType = _WriteCsv(table, csvFile);
-                _Run(options.Concat(new[] { destination, csvFile, "-nln", layerName, "-nlt", geometryType, "-oo", "GEOM_POSSIBLE_NAMES=" + GeometryColumn, "-oo", "KEEP_GEOM_COLUMNS=NO" }));
+                _Run(options.Concat(new[] { destination, csvFile, "-nln", layerName, "-nlt", geometryType, "-oo", "GEOM_POSSIBLE_NAMES=" + FunctionHelper.GeometryField, "-oo", "KEEP_GEOM_COLUMNS=NO" }));
             }
             finally
             {
@@ -78,11 +70,17 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
             }
         }
 
+        /// <summary>
+        /// Creates an empty folder under the temporary folder and returns its path.
+        /// </summary>
         private static string _CreateTempFolder()
         {
             return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
         }
 
+        /// <summary>
+        /// Runs ogr2ogr with the arguments; throws its error output when it fails.
+        /// </summary>
         private static void _Run(IEnumerable<string> args)
         {
             ProcessStartInfo startInfo = new ProcessStartInfo("ogr2ogr", string.Join(" ", args.Select(a => "\"" + a.Replace("\"", "\\\"") + "\"")))
@@ -100,6 +98,9 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
             }
         }
 
+        /// <summary>
+        /// Reads a CSV file written by ogr2ogr into a table named after the file, the column types from its .csvt.
+        /// </summary>
         private static DataTable _ReadCsv(string csvFile)
         {
             List<string[]> records = _ParseCsv(File.ReadAllText(csvFile));
@@ -116,6 +117,9 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
             return table;
         }
 
+        /// <summary>
+        /// Splits CSV text into records of fields (quoted fields may hold commas, line breaks and doubled quotes).
+        /// </summary>
         private static List<string[]> _ParseCsv(string text)
         {
             List<string[]> records = new List<string[]>();
@@ -145,6 +149,9 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
             return records;
         }
 
+        /// <summary>
+        /// The column type for a .csvt type (Integer, Integer64, Real, Date, DateTime; else string).
+        /// </summary>
         private static Type _GetType(string csvType)
         {
             switch (csvType.Split('(')[0])
@@ -163,6 +170,9 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
             }
         }
 
+        /// <summary>
+        /// The value of a CSV field as the column type; an empty field reads as DBNull.
+        /// </summary>
         private static object _GetValue(string text, Type type)
         {
             if (text.Length == 0)
@@ -172,14 +182,16 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
             return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }
 
-        // Writes the table and its .csvt (column types), the geometry last (so that the CSV driver always finds a
-        // separator); returns the geometry type ogr2ogr is to write, taken from the first geometry.
+        /// <summary>
+        /// Writes the table and its .csvt (column types), the geometry last (so that the CSV driver always finds a
+        /// separator); returns the geometry type ogr2ogr is to write, taken from the first geometry.
+        /// </summary>
         private static string _WriteCsv(DataTable table, string csvFile)
         {
             DataColumn[] geometryColumns;
             string format = _GetGeometryFormat(table, out geometryColumns);
             List<DataColumn> columns = table.Columns.Cast<DataColumn>().Except(geometryColumns).ToList();
-            StringBuilder text = new StringBuilder(string.Join(",", columns.Select(c => c.ColumnName).Concat(new[] { GeometryColumn }).Select(_Quote))).Append('\n');
+            StringBuilder text = new StringBuilder(string.Join(",", columns.Select(c => c.ColumnName).Concat(new[] { FunctionHelper.GeometryField }).Select(_Quote))).Append('\n');
             string firstGeometry = null;
             foreach (DataRow row in table.Rows)
             {
@@ -192,9 +204,13 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
             return firstGeometry == null ? "NONE" : firstGeometry.Split(' ', '(')[0];
         }
 
+        /// <summary>
+        /// The format that makes WKT of a row, and the columns it takes: the geometry column, else X/Y (a point),
+        /// else FromX/FromY/ToX/ToY (a line); null and no columns when the table has none of them.
+        /// </summary>
         private static string _GetGeometryFormat(DataTable table, out DataColumn[] geometryColumns)
         {
-            foreach (string[] names in new[] { new[] { GeometryColumn }, _pointColumns, _lineColumns })
+            foreach (string[] names in new[] { new[] { FunctionHelper.GeometryField }, FunctionHelper.PointFields, FunctionHelper.LinkFields })
             {
                 if (names.All(table.Columns.Contains))
                 {
@@ -206,6 +222,9 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
             return null;
         }
 
+        /// <summary>
+        /// The .csvt type for a column type.
+        /// </summary>
         private static string _GetCsvType(Type type)
         {
             switch (Type.GetTypeCode(type))
@@ -227,11 +246,17 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
             }
         }
 
+        /// <summary>
+        /// The CSV text of a value: dates as yyyy/MM/dd HH:mm:ss, the rest in the invariant culture.
+        /// </summary>
         private static string _Format(object value)
         {
             return value is DateTime ? ((DateTime)value).ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture) : Convert.ToString(value, CultureInfo.InvariantCulture);
         }
 
+        /// <summary>
+        /// Quotes a CSV field (doubling its quotes); an empty field is left bare, so that it reads as null.
+        /// </summary>
         private static string _Quote(string text)
         {
             return text.Length == 0 ? text : "\"" + text.Replace("\"", "\"\"") + "\"";

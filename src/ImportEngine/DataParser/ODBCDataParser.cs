@@ -14,6 +14,30 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
     /// </summary>
     public class ODBCDataParser : IEngineDataParser
     {
+        /// <summary>
+        /// The ODBC handle type of an environment.
+        /// </summary>
+        private const short HandleTypeEnvironment = 1;
+        /// <summary>
+        /// The ODBC handle type of a connection.
+        /// </summary>
+        private const short HandleTypeConnection = 2;
+        /// <summary>
+        /// The ODBC handle type of a statement.
+        /// </summary>
+        private const short HandleTypeStatement = 3;
+        /// <summary>
+        /// The environment attribute that sets the ODBC version the program expects.
+        /// </summary>
+        private const int AttributeOdbcVersion = 200;
+        /// <summary>
+        /// The value of AttributeOdbcVersion for ODBC 3.
+        /// </summary>
+        private const int OdbcVersion3 = 3;
+
+        /// <summary>
+        /// The .odbc file, which holds the connection string.
+        /// </summary>
         private readonly string _path;
 
         public ODBCDataParser(string path)
@@ -59,6 +83,9 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
             }
         }
 
+        /// <summary>
+        /// Opens a connection by the connection string in the .odbc file.
+        /// </summary>
         private OdbcConnection _Open()
         {
             OdbcConnection connection = new OdbcConnection(File.ReadAllText(_path).Trim());
@@ -66,18 +93,20 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
             return connection;
         }
 
-        // The tables and views, by the ODBC catalog function SQLTables (OdbcConnection.GetSchema needs metadata that
-        // Mono's System.Data lacks).
+        /// <summary>
+        /// The tables and views, by the ODBC catalog function SQLTables (OdbcConnection.GetSchema needs metadata that
+        /// Mono's System.Data lacks).
+        /// </summary>
         private List<string> _GetTableNames()
         {
             IntPtr environment, connection, statement;
             string connectionString = File.ReadAllText(_path).Trim();
             short length;
-            SQLAllocHandle(1, IntPtr.Zero, out environment);
-            SQLSetEnvAttr(environment, 200, (IntPtr)3, 0);
-            SQLAllocHandle(2, environment, out connection);
+            SQLAllocHandle(HandleTypeEnvironment, IntPtr.Zero, out environment);
+            SQLSetEnvAttr(environment, AttributeOdbcVersion, (IntPtr)OdbcVersion3, 0);
+            SQLAllocHandle(HandleTypeConnection, environment, out connection);
             SQLDriverConnect(connection, IntPtr.Zero, connectionString, (short)connectionString.Length, null, 0, out length, 0);
-            SQLAllocHandle(3, connection, out statement);
+            SQLAllocHandle(HandleTypeStatement, connection, out statement);
             SQLTables(statement, null, 0, null, 0, null, 0, "TABLE,VIEW", 10);
             List<string> names = new List<string>();
             byte[] name = new byte[1024];
@@ -86,43 +115,72 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
             {
                 names.Add(Encoding.Default.GetString(name, 0, (int)nameLength));
             }
-            SQLFreeHandle(3, statement);
+            SQLFreeHandle(HandleTypeStatement, statement);
             SQLDisconnect(connection);
-            SQLFreeHandle(2, connection);
-            SQLFreeHandle(1, environment);
+            SQLFreeHandle(HandleTypeConnection, connection);
+            SQLFreeHandle(HandleTypeEnvironment, environment);
             return names;
         }
 
+        /// <summary>
+        /// Allocates an environment, connection or statement handle.
+        /// </summary>
         [DllImport("odbc32.dll")]
         private static extern short SQLAllocHandle(short handleType, IntPtr inputHandle, out IntPtr outputHandle);
 
+        /// <summary>
+        /// Sets an attribute of an environment.
+        /// </summary>
         [DllImport("odbc32.dll")]
         private static extern short SQLSetEnvAttr(IntPtr environment, int attribute, IntPtr value, int length);
 
+        /// <summary>
+        /// Connects by a connection string.
+        /// </summary>
         [DllImport("odbc32.dll", CharSet = CharSet.Ansi)]
         private static extern short SQLDriverConnect(IntPtr connection, IntPtr window, string inConnectionString, short inLength, byte[] outConnectionString, short bufferLength, out short outLength, ushort driverCompletion);
 
+        /// <summary>
+        /// Lists the source's tables of the given types as a result set (the name is its third column).
+        /// </summary>
         [DllImport("odbc32.dll", CharSet = CharSet.Ansi)]
         private static extern short SQLTables(IntPtr statement, string catalog, short catalogLength, string schema, short schemaLength, string table, short tableLength, string tableType, short tableTypeLength);
 
+        /// <summary>
+        /// Moves to the next row of a result set.
+        /// </summary>
         [DllImport("odbc32.dll")]
         private static extern short SQLFetch(IntPtr statement);
 
+        /// <summary>
+        /// Reads a column of the current row.
+        /// </summary>
         [DllImport("odbc32.dll")]
         private static extern short SQLGetData(IntPtr statement, ushort column, short targetType, byte[] value, IntPtr bufferLength, out IntPtr length);
 
+        /// <summary>
+        /// Closes a connection.
+        /// </summary>
         [DllImport("odbc32.dll")]
         private static extern short SQLDisconnect(IntPtr connection);
 
+        /// <summary>
+        /// Frees a handle.
+        /// </summary>
         [DllImport("odbc32.dll")]
         private static extern short SQLFreeHandle(short handleType, IntPtr handle);
 
+        /// <summary>
+        /// Quotes a table or column name as the source's driver does.
+        /// </summary>
         private static string _Quote(OdbcConnection connection, string name)
         {
             return new OdbcCommandBuilder().QuoteIdentifier(name, connection);
         }
 
-        // Runs a statement; the row's values are its parameters.
+        /// <summary>
+        /// Runs a statement; the row's values are its parameters.
+        /// </summary>
         private static void _Execute(OdbcConnection connection, string sql, DataRow row)
         {
             using (OdbcCommand command = new OdbcCommand(sql, connection))
@@ -135,6 +193,9 @@ namespace LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser
             }
         }
 
+        /// <summary>
+        /// The SQL column type for a column type.
+        /// </summary>
         private static string _GetSqlType(Type type)
         {
             switch (Type.GetTypeCode(type))
