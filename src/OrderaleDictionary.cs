@@ -91,7 +91,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
         public void MoveDown(TKey key)
         {
             int index = _lstKeys.IndexOf(key);
-            if (index < _lstKeys.Count-1)
+            if (index >= 0 && index < _lstKeys.Count-1)
             {
                 _lstKeys.Remove(key);
                 _lstKeys.Insert(index + 1, key);
@@ -115,7 +115,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
         public void MoveBottom(TKey key)
         {
             int index = _lstKeys.IndexOf(key);
-            if (index < _lstKeys.Count - 1)
+            if (index >= 0 && index < _lstKeys.Count - 1)
             {
                 _lstKeys.Remove(key);
                 _lstKeys.Add(key);

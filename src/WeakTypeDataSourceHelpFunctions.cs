@@ -20,7 +20,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.DataProvider
 
             if (type == typeof(string))
             {
-                if (value is string)
+                if (value is string || value == DBNull.Value)
                     return value;
 
                 return value.ToString();

@@ -54,7 +54,7 @@ namespace ImportUI.Tests
             provider.FieldCodeDataSet(preview);
 
             Assert.Equal(new object[] { "N1", "Basin", "Measured" }, nodes.Rows[0].ItemArray);
-            Assert.Equal(new object[] { "N2", "Outlet", "2" }, nodes.Rows[1].ItemArray);
+            Assert.Equal(new object[] { "N2", "Outlet", "Estimated" }, nodes.Rows[1].ItemArray);
             Assert.Equal(new object[] { "N3", System.DBNull.Value, System.DBNull.Value }, nodes.Rows[2].ItemArray);
         }
     }

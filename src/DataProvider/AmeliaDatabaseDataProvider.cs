@@ -363,7 +363,9 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.DataProvider
                                 }
                                 else
                                 {
-                                    dataRow[dataColumn] = statuscode.Value;
+                                    dataRow[dataColumn] = ((IMStatusCode)_dataTableContainer.GetCSTable(
+                                        StatusCodeTableName)).GetStatusCodeName(
+                                            columnDefinition.StatusCodeType, statuscode.Value);
                                 }
                             }
                         }
