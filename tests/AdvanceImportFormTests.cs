@@ -8,6 +8,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraTab;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
+using LANNOLOR.Amelia.DataModule.Interface.Services;
 using LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser;
 using LANNOLOR.Amelia.Tools.ImportUI;
 using LANNOLOR.Amelia.Tools.ImportUI.Data;
@@ -40,6 +41,16 @@ namespace ImportUI.Tests
         {
             Part<SimpleButton>(_jobs, "simpleButtonAddJob").PerformClick();
             return _jobTree.Nodes.Last();
+        }
+
+        /// <summary>Opens the view with a new job; gives its section editor, holding one new section.</summary>
+        private TableConfigControl _OpenWithASection()
+        {
+            _Open();
+            _AddJob();
+            var sections = Part<TableConfigControl>(_view, "tableConfigControl1");
+            Part<SimpleButton>(sections, "simpleButtonAddSection").PerformClick();
+            return sections;
         }
 
         private static TreeListNode _Row(TreeListNode parent, string property)
@@ -144,6 +155,36 @@ namespace ImportUI.Tests
         }
 
         [Fact]
+        public void SectionOptionsAddedFromTheMenuAreKeptOnceInTheSection()
+        {
+            TableConfigControl sections = _OpenWithASection();
+            // Load target in cache once, Save target after conversion twice
+            Part<BarButtonItem>(sections, "barButtonItem4").PerformClick();
+            Part<BarButtonItem>(sections, "barButtonItem5").PerformClick();
+            Part<BarButtonItem>(sections, "barButtonItem5").PerformClick();
+
+            TreeListNode section = Part<CellMergeTreeList>(sections, "treeListTable").Nodes.Single();
+            Assert.Single(section.Nodes.Cast<TreeListNode>(), x => ((TablePropertyValue)x.Tag).Property == "SaveTarget");
+            Assert.Equal(new[] { "LoadCache", "SaveTarget" }, sections.GetCurrentJobSections().Single().SectionProps
+                                                                     .Select(x => x.Property).Where(x => x == "LoadCache" || x == "SaveTarget"));
+        }
+
+        [Fact]
+        public void SectionTargetAndAssignmentAreEditedInAShellWithoutAModelDatabase()
+        {
+            RootWorkItem.Services.Add<IDataTableContainer>(null);
+            TableConfigControl sections = _OpenWithASection();
+            Part<SimpleButton>(sections, "simpleButtonAddAssign").PerformClick();
+            var sectionTree = Part<CellMergeTreeList>(sections, "treeListTable");
+            TreeListNode section = sectionTree.Nodes.Single();
+            Edit(sectionTree, _Row(section, "Target"), Part<TreeListColumn>(sections, "treeListColumnValue"), "am_Curve");
+            Edit(sectionTree, _Row(section, "Assignment").FirstNode, Part<TreeListColumn>(sections, "treeListColumnProperty"), "MUID");
+
+            SectionConfiguration edited = sections.GetCurrentJobSections().Single();
+            Assert.Equal(new[] { "am_Curve", "MUID" }, new[] { edited["Target"].Value, edited.GetAllPropertyValuesByType(TableNodeType.Field).Single().Property });
+        }
+
+        [Fact]
         public void JobFileSavedAfterAMoveKeepsTheMovedOrder()
         {
             _Open();
@@ -182,6 +223,25 @@ namespace ImportUI.Tests
 
                 JobPropertyValue pasted = _jobs.GetActiveJobConfiguration().JobProps.Single(x => x.JobNodeType == JobNodeType.JobPropertyVariable);
                 Assert.Equal(new[] { "Job2", "rate", "double" }, new[] { _jobs.GetActiveJobConfiguration().Job.Property, pasted.Property, pasted.Value });
+                return 0;
+            });
+        }
+
+        [Fact]
+        public void PasteDeleteAndMoveOnAnEmptySectionTreeChangeNothing()
+        {
+            OnStaThread(() =>
+            {
+                _Open();
+                _AddJob();
+                var sections = Part<TableConfigControl>(_view, "tableConfigControl1");
+                Clipboard.SetText("Sort\tID");
+                Part<BarButtonItem>(sections, "barButtonItemPaste").PerformClick();
+                Part<BarButtonItem>(sections, "barButtonItemDelete").PerformClick();
+                var move = Part<ButtonEdit>(sections, "buttonEditMove");
+                move.PerformClick(move.Properties.Buttons.First(x => (string)x.Tag == "Up"));
+
+                Assert.Empty(sections.GetCurrentJobSections());
                 return 0;
             });
         }

@@ -700,6 +700,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                     fieldMapping.Source = null;
                     fieldMapping.Expression = expressionEditor.Expression;
                 }
+                expressionEditor.Dispose();
             }
         }
 
@@ -835,6 +836,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
         {
             SolidBrush bgBrush = new SolidBrush(System.Drawing.Color.LightGray);
             g.FillRectangle(bgBrush, bounds);
+            bgBrush.Dispose();
         }
 
         private void _PaintColumnHeaderText(Graphics g, Rectangle bounds, string text, StringAlignment align, Font font)
@@ -846,6 +848,8 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
             sf.FormatFlags = StringFormatFlags.NoWrap;
             sf.Trimming = StringTrimming.EllipsisCharacter;
             g.DrawString(text, font, brush, bounds, sf);
+            brush.Dispose();
+            sf.Dispose();
         }
 
         /// <summary>

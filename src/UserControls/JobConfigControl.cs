@@ -1324,6 +1324,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                     {
                         retVal = saveFileDlg.FileName;
                     }
+                    saveFileDlg.Dispose();
                 }
                 else
                 {
@@ -1337,6 +1338,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                     {
                         retVal = openFileDlg.FileName;
                     }
+                    openFileDlg.Dispose();
                 }
             }
             return retVal;
@@ -1596,6 +1598,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
 
         void treeListJob_ShownEditor(object sender, EventArgs e)
         {
+            treeListJob.ActiveEditor.KeyDown-=new KeyEventHandler(treeListJob_KeyDown);
             treeListJob.ActiveEditor.KeyDown+=new KeyEventHandler(treeListJob_KeyDown);
         }
 

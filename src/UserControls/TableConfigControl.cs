@@ -321,14 +321,18 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
         void barButtonItemSave_ItemClick(object sender, ItemClickEventArgs e)
         {
             var sectionNode = _GetActiveSectionNode();
-            if (sectionNode != null)
+            TreeListNode saveNode = _FindNode(sectionNode,
+                                              x => ((TablePropertyValue)x.Tag).Property == "SaveTarget");
+            if (sectionNode != null && saveNode == null)
             {
-                treeListTable.AppendNode(new object[] { "SaveTarget" }, sectionNode, new TablePropertyValue
+                TablePropertyValue tblPropValue = new TablePropertyValue
                 {
                     TableNodeType = TableNodeType.Property,
                     Property = "SaveTarget",
                     Value = string.Empty
-                });
+                };
+                treeListTable.AppendNode(new object[] { "SaveTarget" }, sectionNode, tblPropValue);
+                _GetCurrentSectionConfiguration(sectionNode).SectionProps.Add(tblPropValue);
             }
         }
 
@@ -351,13 +355,15 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                                               x => ((TablePropertyValue)x.Tag).Property == "LoadCache");
             if (sectionNode != null && loadNode == null)
             {
-                TreeListNode newNode = treeListTable.AppendNode(new object[] { "LoadCache" }, sectionNode, new TablePropertyValue
+                TablePropertyValue tblPropValue = new TablePropertyValue
                 {
                     TableNodeType = TableNodeType.Property,
                     Property = "LoadCache",
                     Value = string.Empty
-                });
+                };
+                TreeListNode newNode = treeListTable.AppendNode(new object[] { "LoadCache" }, sectionNode, tblPropValue);
                 treeListTable.SetNodeIndex(newNode, 5);
+                _GetCurrentSectionConfiguration(sectionNode).SectionProps.Add(tblPropValue);
             }
             _MoveAssignNodeToBottom();
         }
@@ -539,7 +545,10 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                             .Where(x => _Like(x, targetMask))
                             .ToArray()
                                 : null;
-                            repositoryItemComboBoxTableNamesTarget.Items.AddRange(targetTables);
+                            if (_targetDataProvider != null)
+                            {
+                                repositoryItemComboBoxTableNamesTarget.Items.AddRange(targetTables);
+                            }
                             e.RepositoryItem = repositoryItemComboBoxTableNamesTarget;
                         }
                         else
@@ -571,7 +580,10 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                             }
                         }
 
-                        repositoryItemComboBoxTargetField.Items.AddRange(_targetDataProvider.GetTableFieldNames(_GetTargetTableName()));
+                        if (_targetDataProvider != null)
+                        {
+                            repositoryItemComboBoxTargetField.Items.AddRange(_targetDataProvider.GetTableFieldNames(_GetTargetTableName()));
+                        }
                         e.RepositoryItem = repositoryItemComboBoxTargetField;
                     }
                     else
@@ -713,6 +725,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
         void buttonEditMove_ButtonPressed(object sender, ButtonPressedEventArgs e)
         {
             TreeListNode activeNode = treeListTable.FocusedNode;
+            if (activeNode == null) { return; }
             var tablePropertyValue = treeListTable.FocusedNode.Tag as TablePropertyValue;
             if (tablePropertyValue != null)
             {
@@ -853,6 +866,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
 
         void barButtonItemDelete_ItemClick(object sender, ItemClickEventArgs e)
         {
+            if (treeListTable.FocusedNode == null) { return; }
             var focusedJobData = treeListTable.FocusedNode.Tag as TablePropertyValue;
             if (focusedJobData != null)
             {
@@ -934,6 +948,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
 
         private void treeListTable_ShownEditor(object sender, EventArgs e)
         {
+            treeListTable.ActiveEditor.KeyDown -= treeListTable_KeyDown;
             treeListTable.ActiveEditor.KeyDown += treeListTable_KeyDown;
         }
 
@@ -1119,6 +1134,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                                 fieldMappingProp.IsExpression = true;
                                 activeNode.SetValue(treeListColumnValue, form.Expression);
                             }
+                            form.Dispose();
                         }
                     }
                     else
@@ -1446,7 +1462,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                     var str = dataObj.GetData(DataFormats.Text).ToString();
                     TreeListNode sectionNode = _GetSectionNode(treeListTable.FocusedNode);
                     string[] lines = str.Split(new string[] { "\r\n" }, StringSplitOptions.None);
-                    if (lines.Length > 0)
+                    if (lines.Length > 0 && sectionNode != null)
                     {
                         for (int i = 0; i < lines.Length; i++)
                         {
