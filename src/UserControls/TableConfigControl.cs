@@ -725,7 +725,10 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
         void buttonEditMove_ButtonPressed(object sender, ButtonPressedEventArgs e)
         {
             TreeListNode activeNode = treeListTable.FocusedNode;
-            if (activeNode == null) { return; }
+            if (activeNode == null)
+            {
+                return;
+            }
             var tablePropertyValue = treeListTable.FocusedNode.Tag as TablePropertyValue;
             if (tablePropertyValue != null)
             {
@@ -866,7 +869,10 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
 
         void barButtonItemDelete_ItemClick(object sender, ItemClickEventArgs e)
         {
-            if (treeListTable.FocusedNode == null) { return; }
+            if (treeListTable.FocusedNode == null)
+            {
+                return;
+            }
             var focusedJobData = treeListTable.FocusedNode.Tag as TablePropertyValue;
             if (focusedJobData != null)
             {
