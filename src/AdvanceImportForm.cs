@@ -235,6 +235,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                     if (_importSrcDataCache.ContainsKey(e.JobChanged))
                     {
                         _jobSections.Remove(e.JobChanged);
+                        _importSrcDataCache.Remove(e.JobChanged);
                     }
                     break;
                 // The move cases hand reordering to the map so that run and save order follow the
@@ -600,6 +601,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
             }
             catch (Exception exception)
             {
+                ProgressBarForm.CloseForm();
                 MessageBox.Show(exception.Message);
             }
             finally
@@ -684,8 +686,8 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                 if (!pair.Key.Validation(pair.Value.Key, pair.Value.Value, out curMsgs))
                 {
                     ret = false;
-                    msgs.AddRange(curMsgs);
                 }
+                msgs.AddRange(curMsgs);
             }
             ProgressBarForm.CloseForm();
             return ret;
@@ -693,7 +695,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
         /// <summary>
         /// Verify handler. It resets the log button colour, deletes the previous temp error.log,
         /// and runs the UI checks. Only when those pass does it run the converter checks, whose
-        /// messages are added only when they fail. The log is always rewritten, even when empty.
+        /// messages, warnings included, are always added. The log is always rewritten, even when empty.
         /// Run is enabled only on success, because finally restores Check and Reload but not Run.
         /// </summary>
         private void barButtonCheck_ItemClick(object sender, ItemClickEventArgs e)
@@ -718,8 +720,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                 {
                     List<ValidationMessage> convertorMsgs;
                     validationSucc = _ConvertorValidation(out convertorMsgs);
-                    if (!validationSucc)
-                        uiMsgs.AddRange(convertorMsgs);
+                    uiMsgs.AddRange(convertorMsgs);
                 }
                 StringBuilder sb = new StringBuilder();
                 foreach (var item in uiMsgs)
@@ -763,6 +764,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
             }
             catch (Exception exception)
             {
+                ProgressBarForm.CloseForm();
                 MessageBox.Show(exception.Message, Resources.Import_Amelia_Caption, MessageBoxButtons.OK);
             }
             finally
@@ -1251,11 +1253,12 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                     }
                 }
                 // The progress form is closed here on every non-throwing path, including early
-                // outs where it was never shown.
+                // outs where it was never shown, and in the catch below when a step throws.
                 ProgressBarForm.CloseForm();
             }
             catch (Exception exception)
             {
+                ProgressBarForm.CloseForm();
                 MessageBox.Show(exception.Message);
             }
             finally

@@ -606,6 +606,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
             }
             text.Document.EndUpdateCharacters(cp);
             richEditControl.Document.AppendDocumentContent(text.Document.Range);
+            text.Dispose();
         }
 
         private void _AddNotifyMsg(Image image)
@@ -616,6 +617,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
             text.Document.EndUpdate();
 
             richEditControl.Document.AppendDocumentContent(text.Document.Range);
+            text.Dispose();
         }
 
         /// <summary>
@@ -748,18 +750,19 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                 // 11. Need MUID as the Target.
                 if (targetProvider.DataSource is IDataTableContainer)
                 {
-                    var primaryKeyField = tableFields.Fields.Find(x => x.Target.ToLower() == "muid");
+                    var primaryKeyField = tableFields.Fields.Find(x => x.IsKey) ?? tableFields.Fields.Find(x => string.Equals(x.Target, "muid", StringComparison.OrdinalIgnoreCase));
                     // 11.1 Check the target file must be MUID to make it as primary key.
                     if (primaryKeyField == null)
                     {
-                        //check has muid or not,if has then offer error msgs
-                        if (tableFields.Fields.Find(x => x.Target.Equals("muid",StringComparison.OrdinalIgnoreCase)) != null)
+                        //check source has muid or not,if has then offer error msgs
+                        var srcMuidField = srcFields.Find(x => x.Equals("muid", StringComparison.OrdinalIgnoreCase));
+                        if (srcMuidField != null)
                         {
-                            msgStr = string.Format(Resources.SimpleImportForm_Muid_Mapping_Error);
+                            msgStr = string.Format(Resources.SimpleImportForm_Muid_Mapping_Error, srcMuidField, 0);
                             listMsgs.Add(new ValidationMessage(MsgPriority.Error, msgStr));
                         }
                     }
-                    else if (!primaryKeyField.Target.Equals("muid", StringComparison.OrdinalIgnoreCase))
+                    else if (!string.Equals(primaryKeyField.Target, "muid", StringComparison.OrdinalIgnoreCase))
                     {
                         msgStr = string.Format(Resources.SimpleImportForm_Primary_key_of_target_table_must_be_MUID, tableFields.Table.Target);
                         listMsgs.Add(new ValidationMessage(MsgPriority.Error, msgStr));
@@ -1214,8 +1217,8 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                 this.buttonEditTarget.Text = null;
                 this.importMappingGrid.TargetDataProvider = null;
             }
-            bool isAmeliaDBForSource = (DataProviderType)comboBoxEditTarget.EditValue == DataProviderType.AmeliaDB;
-            if (isAmeliaDBForSource)
+            bool isAmeliaDBForSource = (DataProviderType)comboBoxEditSource.EditValue == DataProviderType.AmeliaDB;
+            if (!isAmeliaDBForSource)
             {
                 this.buttonEditSource.Text = null;
                 this.buttonEditSource.ToolTip = null;

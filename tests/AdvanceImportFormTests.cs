@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -11,6 +12,7 @@ using DevExpress.XtraTreeList.Nodes;
 using LANNOLOR.Amelia.Tools.ImportTool.ImportEngine.DataParser;
 using LANNOLOR.Amelia.Tools.ImportUI;
 using LANNOLOR.Amelia.Tools.ImportUI.Data;
+using LANNOLOR.Amelia.SharedComponents.Forms;
 using LANNOLOR.Amelia.Tools.ImportUI.Properties;
 using LANNOLOR.Amelia.Tools.ImportUI.UserControls;
 using Microsoft.Practices.CompositeUI;
@@ -53,25 +55,44 @@ namespace ImportUI.Tests
         }
 
         /// <summary>Completes a new job: an Excel source and a section that maps its ID to am_Curve's MUID.</summary>
-        private void _CompleteJob(TreeListNode job)
+        private void _CompleteJob(TreeListNode job, string file = "pipes.xlsx")
         {
-            new SpreadsheetParser(PathOf("pipes.xlsx")).SaveData(Pipes(new[] { "ID" }, new object[] { "C7" }, new object[] { "C8" }));
+            _SetSource(job, file);
+            _AddSection("am_Curve", "MUID", "ID");
+        }
+
+        /// <summary>Writes the Excel file (sheet Pipes: ID, X) and browses to it as the job's source.</summary>
+        private void _SetSource(TreeListNode job, string file)
+        {
+            new SpreadsheetParser(PathOf(file)).SaveData(Pipes(new[] { "ID", "X:Double" }, new object[] { "C7", 1.0 }, new object[] { "C8", 2.0 }));
             Edit(_jobTree, _Row(job, "Source"), Part<TreeListColumn>(_jobs, "columnValue"), null);
             _jobTree.ShowEditor();
             var browse = (ButtonEdit)_jobTree.ActiveEditor;
-            Answer(PathOf("pipes.xlsx"));
+            Answer(PathOf(file));
             browse.PerformClick(browse.Properties.Buttons[0]);
+        }
+
+        private void _SetTarget(TreeListNode job, DataProviderType type, string path)
+        {
+            Edit(_jobTree, _Row(job, "TargetType"), Part<TreeListColumn>(_jobs, "columnValue"), type);
+            Edit(_jobTree, _Row(job, "Target"), Part<TreeListColumn>(_jobs, "columnValue"), path);
+        }
+
+        /// <summary>Adds a section of the active job from Pipes into the target (none: the file), with one assignment.</summary>
+        private void _AddSection(string target, string property, string value)
+        {
             var sections = Part<TableConfigControl>(_view, "tableConfigControl1");
             var sectionTree = Part<CellMergeTreeList>(sections, "treeListTable");
-            var value = Part<TreeListColumn>(sections, "treeListColumnValue");
+            var valueColumn = Part<TreeListColumn>(sections, "treeListColumnValue");
             Part<SimpleButton>(sections, "simpleButtonAddSection").PerformClick();
             TreeListNode section = sectionTree.Nodes.Last();
-            Edit(sectionTree, _Row(section, "Source"), value, "Pipes");
-            Edit(sectionTree, _Row(section, "Target"), value, "am_Curve");
+            Edit(sectionTree, _Row(section, "Source"), valueColumn, "Pipes");
+            if (target != null)
+                Edit(sectionTree, _Row(section, "Target"), valueColumn, target);
             Part<SimpleButton>(sections, "simpleButtonAddAssign").PerformClick();
             TreeListNode assignment = _Row(section, "Assignment").Nodes.Cast<TreeListNode>().Last();
-            Edit(sectionTree, assignment, Part<TreeListColumn>(sections, "treeListColumnProperty"), "MUID");
-            Edit(sectionTree, assignment, value, "ID");
+            Edit(sectionTree, assignment, Part<TreeListColumn>(sections, "treeListColumnProperty"), property);
+            Edit(sectionTree, assignment, valueColumn, value);
         }
 
         [Fact]
@@ -89,6 +110,65 @@ namespace ImportUI.Tests
             _Click("barButtonRun");
 
             Assert.NotNull(Database.DataSource.GetRows("am_Curve").Rows.Find("C8"));
+        }
+
+        [Fact]
+        public void VerifyOfAShapefileTargetWithTwoSectionsLogsItsWarningInOrange()
+        {
+            _Open();
+            TreeListNode job = _AddJob();
+            _SetTarget(job, DataProviderType.ShapeFile, PathOf("out.shp"));
+            _SetSource(job, "pipes.xlsx");
+            _AddSection(null, "ID", "ID");
+            _AddSection(null, "X", "X");
+            _Click("barButtonCheck");
+
+            Assert.Contains(Resources.AdvancedImportForm_ShapeTarget_More1Table, File.ReadAllText(Path.Combine(Path.GetTempPath(), "error.log")));
+            Assert.Equal(Color.Orange, Part<BarButtonItem>(_view, "barButtonItemErrorLog").ItemAppearance.Normal.BackColor);
+            Assert.True(Part<BarButtonItem>(_view, "barButtonRun").Enabled);
+        }
+
+        [Fact]
+        public void ReloadAfterAJobWhoseSourceIsGoneWasRemovedReloadsTheOtherJob()
+        {
+            _Open();
+            TreeListNode removed = _AddJob();
+            _CompleteJob(removed, "gone.xlsx");
+            _CompleteJob(_AddJob());
+            _jobTree.FocusedNode = removed;
+            Part<BarButtonItem>(_jobs, "barButtonItemDelete").PerformClick();
+            File.Delete(PathOf("gone.xlsx"));
+            new SpreadsheetParser(PathOf("pipes.xlsx")).SaveData(Pipes(new[] { "ID" }, new object[] { "C9" }));
+
+            Timer loadError = Answer("OK");
+            _Click("barButtonItemReload");
+            loadError.Stop();
+            _Click("barButtonCheck");
+            Answer("OK");
+            _Click("barButtonRun");
+
+            Assert.NotNull(Database.DataSource.GetRows("am_Curve").Rows.Find("C9"));
+        }
+
+        [Fact]
+        public void TargetPreviewAndRunWhoseConversionFailsLeaveNoProgressWindowOpen()
+        {
+            _Open();
+            TreeListNode job = _AddJob();
+            _SetTarget(job, DataProviderType.XMLFile, PathOf("out.xml"));
+            _SetSource(job, "pipes.xlsx");
+            // Both sections write field V of Out: first numbers, then text that is no number.
+            _AddSection("Out", "V", "X");
+            _AddSection("Out", "V", "ID");
+            _Click("barButtonCheck");
+
+            Answer("OK");
+            _Click("barButtonItemTargetPreview");
+            Assert.Empty(Application.OpenForms.OfType<ProgressBarForm>());
+
+            Answer("OK");
+            _Click("barButtonRun");
+            Assert.Empty(Application.OpenForms.OfType<ProgressBarForm>());
         }
 
         [Fact]

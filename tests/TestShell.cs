@@ -68,9 +68,10 @@ namespace ImportUI.Tests
 
         /// <summary>
         /// Answers the modal dialogs that the next action shows, in order: a file dialog takes the answer as
-        /// its file name, a message box has the button with the answer as text clicked.
+        /// its file name, a message box has the button with the answer as text clicked. Gives the timer that
+        /// answers, which stops when all are answered (stop it when a dialog may not come).
         /// </summary>
-        protected static void Answer(params string[] answers)
+        protected static Timer Answer(params string[] answers)
         {
             var queue = new Queue<string>(answers);
             var answered = new HashSet<Form>();
@@ -93,6 +94,7 @@ namespace ImportUI.Tests
                 dialog.Controls.OfType<Button>().First(x => x.Text == answer).PerformClick();
             };
             timer.Start();
+            return timer;
         }
 
         /// <summary>Runs the action on a thread of its own that can use the clipboard.</summary>
