@@ -172,24 +172,23 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
         }
         /// <summary>
         /// Builds a new, uncached provider from the job's Source or Target path, choosing the
-        /// provider type from SourceType or TargetType. The srcProvider flag doubles as loadSource,
+        /// provider type from SourceType or TargetType. The isSource flag doubles as loadSource,
         /// so target providers are constructed without reading their file. Returns null when the
         /// job is null, the property is missing, or the type is not handled by the factory.
         /// </summary>
-        private IImportUIDataProvider _GetConfigurationDataProvider(JobConfiguration configuration,bool srcProvider)
+        private IImportUIDataProvider _GetConfigurationDataProvider(JobConfiguration configuration,bool isSource)
         {
             if (configuration != null)
             {
-                var type = _GetCurrentProviderType(configuration,srcProvider);
+                var type = _GetCurrentProviderType(configuration,isSource);
                 JobPropertyValue jp;
-                if (srcProvider)
+                if (isSource)
                     jp = configuration["Source"];
                 else
                     jp = configuration["Target"];
                 if (jp != null)
                 {
-                    var provider = _GetImportDataProvider(type, jp.Value, srcProvider);
-                    return provider;
+                    return _GetImportDataProvider(type, jp.Value, isSource);
                 }
 
             }
@@ -277,10 +276,6 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                     if (job != null)
                     {
                         var provider = _GetImportDataProvider(_GetCurrentProviderType(job, true), e.Data, true);
-                        if (provider != null)
-                        {
-                            var source = provider.DataSource;
-                        }
                         if (_importSrcDataCache.ContainsKey(job))
                         {
                             _importSrcDataCache[job] = provider;
@@ -351,10 +346,6 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                 if (!_importSrcDataCache.ContainsKey(keyValuePair.Key))
                 {
                     var provider = _GetConfigurationDataProvider(keyValuePair.Key,true);
-                    if (provider!=null)
-                    {
-                        var source = provider.DataSource;
-                    }
                     _importSrcDataCache.Add(keyValuePair.Key, provider);
                 }
             }
@@ -432,11 +423,11 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
         /// Provider factory keyed by DataProviderType. The map projection string is fetched for
         /// every call but only the shape file provider uses it. Spreadsheet and shape file require
         /// a string path, or the result is null. The database type uses the passed container or,
-        /// failing that, the WorkItem's container service. The remaining types cast obj with "as
-        /// string", so a non-string becomes a null path. When loadSource is false, LoadSource is
-        /// skipped. Unlisted types return null.
+        /// failing that, the WorkItem's container service. The remaining types cast pathOrContainer
+        /// with "as string", so a non-string becomes a null path. When loadSource is false,
+        /// LoadSource is skipped. Unlisted types return null.
         /// </summary>
-        private IImportUIDataProvider _GetImportDataProvider(DataProviderType type, object obj,bool loadSource=true)
+        private IImportUIDataProvider _GetImportDataProvider(DataProviderType type, object pathOrContainer,bool loadSource=true)
         {
             IImportUIDataProvider provider = null;
             string mapProjectionString = null;
@@ -448,47 +439,47 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
             switch (type)
             {
                 case DataProviderType.ExcelFile:
-                    if (obj is string)
+                    if (pathOrContainer is string)
                     {
-                        provider = new AmeliaSpreadsheetDataProvider((string)obj, null, null);
+                        provider = new AmeliaSpreadsheetDataProvider((string)pathOrContainer, null, null);
                         if (loadSource)
                             ((DataTableSourceProviderBase)provider).LoadSource();
                     }
                     break;
                 case DataProviderType.ShapeFile:
-                    if (obj is string)
+                    if (pathOrContainer is string)
                     {
-                        provider = new AmeliaShapeFileDataProvider((string)obj, mapProjectionString);
+                        provider = new AmeliaShapeFileDataProvider((string)pathOrContainer, mapProjectionString);
                         if (loadSource)
                             ((DataTableSourceProviderBase)provider).LoadSource();
                     }
                     break;
                 case DataProviderType.AmeliaDB:
-                    if (obj is IDataTableContainer)
-                        provider = new AmeliaDatabaseDataProvider((IDataTableContainer)obj);
+                    if (pathOrContainer is IDataTableContainer)
+                        provider = new AmeliaDatabaseDataProvider((IDataTableContainer)pathOrContainer);
                     else
                     {
-                        var ds = _presenter.WorkItem.Services.Get<IDataTableContainer>();
-                        provider = new AmeliaDatabaseDataProvider(ds);
+                        var tableContainer = _presenter.WorkItem.Services.Get<IDataTableContainer>();
+                        provider = new AmeliaDatabaseDataProvider(tableContainer);
                     }
                     break;
                 case DataProviderType.XMLFile:
-                    provider = new AmeliaXMLFileDataProvider(obj as string);
+                    provider = new AmeliaXMLFileDataProvider(pathOrContainer as string);
                     if (loadSource)
                         ((DataTableSourceProviderBase)provider).LoadSource();
                     break;
                 case DataProviderType.ODBC:
-                    provider = new AmeliaODBCDataProvider(obj as string);
+                    provider = new AmeliaODBCDataProvider(pathOrContainer as string);
                     if (loadSource)
                         ((DataTableSourceProviderBase)provider).LoadSource();
                     break;
                 case DataProviderType.Geodatabse :
-                    provider = new AmeliaGeodatabaseDataProvider(obj as string);
+                    provider = new AmeliaGeodatabaseDataProvider(pathOrContainer as string);
                      if (loadSource)
                         ((DataTableSourceProviderBase)provider).LoadSource();
                     break;
                 case DataProviderType.CADFile:
-                    provider = new AmeliaCadDataProvider(obj as string);
+                    provider = new AmeliaCadDataProvider(pathOrContainer as string);
                     if (loadSource)
                         ((DataTableSourceProviderBase)provider).LoadSource();
                     break;
@@ -514,7 +505,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
 
                 Dictionary<Converter, KeyValuePair<ADataSet, ADataSet>> convertDic 
                     = new Dictionary<Converter, KeyValuePair<ADataSet, ADataSet>>();
-                Dictionary<ADataSet, IImportUIDataProvider> _keyToProvider = new Dictionary<ADataSet, IImportUIDataProvider>();
+                Dictionary<ADataSet, IImportUIDataProvider> targetProviders = new Dictionary<ADataSet, IImportUIDataProvider>();
                 bool hasIDataTableContainer = false;
                 // Enumerating the map yields its JobConfiguration keys in map order.
                 foreach (JobConfiguration job in _jobSections)
@@ -547,7 +538,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                             convertDic.Add(converter, new KeyValuePair<ADataSet, ADataSet>(srcDataSet, destDataSet));
                             // Remembers which provider owns each target dataset so file targets
                             // can be saved after conversion.
-                            _keyToProvider.Add(destDataSet,destProvider);
+                            targetProviders.Add(destDataSet,destProvider);
                         }
                     }
                 }
@@ -575,7 +566,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                     }
                     else
                     {
-                        _keyToProvider[destDataSet].Save(destDataSet.Data as DataSet);//转换之后保存这个sheet!
+                        targetProviders[destDataSet].Save(destDataSet.Data as DataSet);//转换之后保存这个sheet!
                     }
                 }
                 // The database-changed event is fired once after all jobs rather than per job. Its
@@ -789,16 +780,16 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
         /// is missing, the result stays ExcelFile. When the text is present but does not parse,
         /// Enum.TryParse overwrites it with the enum's default value.
         /// </summary>
-        private DataProviderType _GetCurrentProviderType(JobConfiguration jobSections,bool srcProvider)
+        private DataProviderType _GetCurrentProviderType(JobConfiguration job,bool isSource)
         {
             var type = DataProviderType.ExcelFile;
-            if (jobSections != null)
+            if (job != null)
             {
                 JobPropertyValue jp;
-                if (srcProvider)
-                    jp = jobSections["SourceType"];
+                if (isSource)
+                    jp = job["SourceType"];
                 else
-                    jp = jobSections["TargetType"];
+                    jp = job["TargetType"];
                 if (jp!=null)
                 {
                     string value = jp.Value;
@@ -1166,9 +1157,9 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                         throw new Exception(Resources.ImportForm_SelectedFile_Invalid);
                     }
 
-                    FormShowSource selectedDataSource = new FormShowSource();
-                    selectedDataSource.SetData(ds);
-                    selectedDataSource.ShowDialog();
+                    FormShowSource sourceForm = new FormShowSource();
+                    sourceForm.SetData(ds);
+                    sourceForm.ShowDialog();
                 }
             }
             catch (Exception exception)
@@ -1212,7 +1203,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                         converter.GeometryEnable = Converter.IsGeoMandatory(destProvider.ProviderType.ToString());
                         converter.PreviewMode = Converter.PreviewModeEnum.SOURCE_NUM;
 
-                        Object targetDSet;
+                        Object srcDSet;
                         object dbInitial=null;
                         
                         // For a table-container target, both sides are preview schemas built from
@@ -1221,21 +1212,21 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                         if (destProvider.DataSource is IDataTableContainer)
                         {
                             dbInitial = destProvider.CreatePreviewDatasetSchema(converter);
-                            targetDSet = srcProvider.CreatePreviewDatasetSchema(converter);
+                            srcDSet = srcProvider.CreatePreviewDatasetSchema(converter);
 
                         }
                         else
                         {
-                            targetDSet = srcProvider.DataSource;
+                            srcDSet = srcProvider.DataSource;
                         }
 
-                        if (targetDSet != null)
+                        if (srcDSet != null)
                         {
                             if (srcProvider.ProviderType == DataProviderType.ExcelFile)
                             {
-                                targetDSet = Tools.ImportUI.DataProvider.WeakTypeDataSourceHelpFunctions.CreateCopiedDataSet(targetDSet as DataSet, srcProvider);
+                                srcDSet = Tools.ImportUI.DataProvider.WeakTypeDataSourceHelpFunctions.CreateCopiedDataSet(srcDSet as DataSet, srcProvider);
                             }
-                            ADataSet srcDataSet = new ADataSet() { Data = targetDSet };
+                            ADataSet srcDataSet = new ADataSet() { Data = srcDSet };
                             ADataSet destDataSet = new ADataSet() { Data = dbInitial };
                             if (destDataSet.Data == null)
                                 destDataSet = new ADataSet();
@@ -1245,9 +1236,9 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                             ProgressBarForm.ShowProgressFrom(this,Resources.ImportForm_Importing, totalCount,1);
                             converter.Convert(srcDataSet, destDataSet, converter.TransferMode);
                             destProvider.FieldCodeDataSet(destDataSet.Data as DataSet);
-                            FormShowSource selectedDataSource = new FormShowSource();
-                            selectedDataSource.SetData(destDataSet.Data as DataSet);
-                            selectedDataSource.Show(this);
+                            FormShowSource previewForm = new FormShowSource();
+                            previewForm.SetData(destDataSet.Data as DataSet);
+                            previewForm.Show(this);
                         }
 
                     }

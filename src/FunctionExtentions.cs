@@ -51,7 +51,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
         /// </summary>
         /// <param name="workItem"> WorkItem</param>
         /// <param name="type"> Data Provider Type</param>
-        public static IImportUIDataProvider GetImportDataProvider(WorkItem workItem, DataProviderType type, object obj, bool loadSource = true)
+        public static IImportUIDataProvider GetImportDataProvider(WorkItem workItem, DataProviderType type, object pathOrContainer, bool loadSource = true)
         {
             IImportUIDataProvider importDataProvider = null;
             string projectionString = null;
@@ -64,9 +64,9 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
             switch (type)
             {
                 case DataProviderType.ExcelFile:
-                    if (obj is string)
+                    if (pathOrContainer is string)
                     {
-                        importDataProvider = new AmeliaSpreadsheetDataProvider(obj as string, null, null);
+                        importDataProvider = new AmeliaSpreadsheetDataProvider(pathOrContainer as string, null, null);
                         if (loadSource)
                         {
                             (importDataProvider as DataTableSourceProviderBase).LoadSource();
@@ -74,9 +74,9 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                     }
                     break;
                 case DataProviderType.ShapeFile:
-                    if (obj is string)
+                    if (pathOrContainer is string)
                     {
-                        importDataProvider = new AmeliaShapeFileDataProvider(obj as string, projectionString);
+                        importDataProvider = new AmeliaShapeFileDataProvider(pathOrContainer as string, projectionString);
                         if (loadSource)
                         {
                             (importDataProvider as DataTableSourceProviderBase).LoadSource();
@@ -84,39 +84,39 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                     }
                     break;
                 case DataProviderType.AmeliaDB:
-                    if (obj is IDataTableContainer)
+                    if (pathOrContainer is IDataTableContainer)
                     {
-                        importDataProvider = new AmeliaDatabaseDataProvider(obj as IDataTableContainer);
+                        importDataProvider = new AmeliaDatabaseDataProvider(pathOrContainer as IDataTableContainer);
                     }
                     else
                     {
-                        IDataTableContainer dbProvider = workItem.Services.Get<IDataTableContainer>(); 
-                        importDataProvider = new AmeliaDatabaseDataProvider(dbProvider);
+                        IDataTableContainer tableContainer = workItem.Services.Get<IDataTableContainer>(); 
+                        importDataProvider = new AmeliaDatabaseDataProvider(tableContainer);
                     }
                     break;
                 case DataProviderType.XMLFile:
-                    importDataProvider = new AmeliaXMLFileDataProvider(obj as string);
+                    importDataProvider = new AmeliaXMLFileDataProvider(pathOrContainer as string);
                     if (loadSource)
                     {
                         (importDataProvider as DataTableSourceProviderBase).LoadSource();
                     }
                     break;
                 case DataProviderType.ODBC:
-                    importDataProvider = new AmeliaODBCDataProvider(obj as string);
+                    importDataProvider = new AmeliaODBCDataProvider(pathOrContainer as string);
                     if (loadSource)
                     {
                         (importDataProvider as DataTableSourceProviderBase).LoadSource();
                     }
                     break;
                 case DataProviderType.Geodatabse:
-                    importDataProvider = new AmeliaGeodatabaseDataProvider(obj as string);
+                    importDataProvider = new AmeliaGeodatabaseDataProvider(pathOrContainer as string);
                     if (loadSource)
                     {
                         (importDataProvider as DataTableSourceProviderBase).LoadSource();
                     }
                     break;
                 case DataProviderType.CADFile:
-                    importDataProvider = new AmeliaCadDataProvider(obj as string);
+                    importDataProvider = new AmeliaCadDataProvider(pathOrContainer as string);
                     if (loadSource)
                     {
                         (importDataProvider as DataTableSourceProviderBase).LoadSource();

@@ -24,14 +24,14 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
         /// <summary>
         /// Stays null until OnViewReady has run.
         /// </summary>
-        private IMapViewAccessor _importLayerService;
+        private IMapViewAccessor _mapViewAccessor;
 
         ///<summary>
         /// Called by Shell/Infrastructure when the view is loading. Gets the IMapViewAccessor service.
         /// </summary>
         public override void OnViewReady()
         {
-            _importLayerService = WorkItem.Services.Get<IMapViewAccessor>();
+            _mapViewAccessor = WorkItem.Services.Get<IMapViewAccessor>();
             base.OnViewReady();
         }
 

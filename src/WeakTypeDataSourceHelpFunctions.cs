@@ -53,7 +53,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.DataProvider
 
         public static DataSet CreateCopiedDataSet(DataSet oldDataSet, Amelia.Tools.ImportUI.Data.IImportUIDataProvider uiDataProvider)
         {
-            DataSet previewdataset = new DataSet();
+            DataSet copiedDataSet = new DataSet();
             foreach (DataTable originalTable in oldDataSet.Tables)
             {
                 DataTable copiedTable = new DataTable(originalTable.TableName);
@@ -77,10 +77,10 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.DataProvider
                     copiedTable.Rows.Add(newRow);
                 }
 
-                previewdataset.Tables.Add(copiedTable);
+                copiedDataSet.Tables.Add(copiedTable);
             }
 
-            return previewdataset;
+            return copiedDataSet;
         }
     }
 }
