@@ -305,7 +305,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
             this.comboBoxEditSource.Size = new System.Drawing.Size(244, 20);
             this.comboBoxEditSource.TabIndex = 1;
             this.comboBoxEditSource.EditValueChanged += new System.EventHandler(this.comboBoxEdit_EditValueChanged);
-            this.comboBoxEditSource.EditValueChanging += new DevExpress.XtraEditors.Controls.ChangingEventHandler(this.comboBoxEditDataSource_EditValueChanging);
+            this.comboBoxEditSource.EditValueChanging += new DevExpress.XtraEditors.Controls.ChangingEventHandler(this.comboBoxEdit_EditValueChanging);
             // 
             // buttonEditSource
             // 
@@ -344,7 +344,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
             this.comboBoxEditTarget.Size = new System.Drawing.Size(244, 20);
             this.comboBoxEditTarget.TabIndex = 1;
             this.comboBoxEditTarget.EditValueChanged += new System.EventHandler(this.comboBoxEdit_EditValueChanged);
-            this.comboBoxEditTarget.EditValueChanging += new DevExpress.XtraEditors.Controls.ChangingEventHandler(this.comboBoxEditDataSource_EditValueChanging);
+            this.comboBoxEditTarget.EditValueChanging += new DevExpress.XtraEditors.Controls.ChangingEventHandler(this.comboBoxEdit_EditValueChanging);
             // 
             // buttonEditTarget
             // 

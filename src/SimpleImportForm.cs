@@ -250,16 +250,16 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
         private ConvertMode _GetConvertMode()
         {
             ConvertMode convertMode = ConvertMode.TableToMultiTables;
-            DataProviderType srcProvider = (DataProviderType)this.comboBoxEditSource.EditValue;
-            DataProviderType targetProvider = (DataProviderType)this.comboBoxEditTarget.EditValue;
-            if (targetProvider != DataProviderType.AmeliaDB || srcProvider != DataProviderType.AmeliaDB)
+            DataProviderType srcProviderType = (DataProviderType)this.comboBoxEditSource.EditValue;
+            DataProviderType targetProviderType = (DataProviderType)this.comboBoxEditTarget.EditValue;
+            if (targetProviderType != DataProviderType.AmeliaDB || srcProviderType != DataProviderType.AmeliaDB)
             {
-                if (targetProvider == DataProviderType.AmeliaDB)
+                if (targetProviderType == DataProviderType.AmeliaDB)
                 {
                     convertMode = ConvertMode.TableToMultiTables;
                 }
                 else
-                    if (srcProvider == DataProviderType.AmeliaDB)
+                    if (srcProviderType == DataProviderType.AmeliaDB)
                         convertMode = ConvertMode.MultiTablesToTable;
                     else
                         convertMode = ConvertMode.MultiTablesToMultiTables;
@@ -481,7 +481,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                     return;
                 }
 
-                List<ValidationMessage> listMsgs2;
+                List<ValidationMessage> converterMsgs;
                 List<ValidationMessage> listMsgs;
                 if (!this._UIValidation(tableFieldsDefs, out listMsgs))
                 {
@@ -511,9 +511,9 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                         ProgressBarForm.ShowProgressFrom(this, Resources.ImportingProgress_Tips_Veryfing, totalCount, 1, 0);
 
                         converter.TableDataImporting += converter_TableDataImporting;
-                        if (!converter.Validation(src, target, out listMsgs2))
+                        if (!converter.Validation(src, target, out converterMsgs))
                         {
-                            listMsgs2.ForEach(_AddNotifyMsg);
+                            converterMsgs.ForEach(_AddNotifyMsg);
                         }
                         else
                         {
@@ -525,12 +525,12 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                             {
                                 if (tableFieldsDefs.Count > 1)
                                 {
-                                    listMsgs2.Add(new ValidationMessage(MsgPriority.Warning,Resources.SimpleImportForm_ShapeTarget_More1Table));
+                                    converterMsgs.Add(new ValidationMessage(MsgPriority.Warning,Resources.SimpleImportForm_ShapeTarget_More1Table));
                                 }
                             }
-                            if (listMsgs2.Count > 0)
+                            if (converterMsgs.Count > 0)
                             {
-                                listMsgs2.ForEach(x => _AddNotifyMsg(x));
+                                converterMsgs.ForEach(x => _AddNotifyMsg(x));
                             }
                             else
                             {
@@ -559,39 +559,39 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
 
         private void _AddNotifyMsg(ValidationMessage msg)
         {
-            RichEditDocumentServer text = new RichEditDocumentServer();
+            RichEditDocumentServer msgDocument = new RichEditDocumentServer();
             StringBuilder sb = new StringBuilder();
             sb.AppendLine(msg.Message);
-            int msgCount;
+            int showCount;
 
             if (msg.Muids.Count > 0)
             {
                 sb.AppendLine("MUIDS:");
                 if (msg.Muids.Count > 10)
                 {
-                    msgCount = 10;
+                    showCount = 10;
                 }
                 else
                 {
-                    msgCount = msg.Muids.Count;
+                    showCount = msg.Muids.Count;
                 }
-                string value = "(";
-                for (int loop = 0; loop < msgCount; loop++)
+                string muidsString = "(";
+                for (int loop = 0; loop < showCount; loop++)
                 {
-                    value += msg.Muids[loop] + ", ";
+                    muidsString += msg.Muids[loop] + ", ";
                 }
-                value = value.Trim().TrimEnd(',');
+                muidsString = muidsString.Trim().TrimEnd(',');
                 if (msg.Muids.Count > 10)
                 {
-                    value += "...";
+                    muidsString += "...";
                 }
-                value += ")";
+                muidsString += ")";
 
-                sb.AppendLine(value);
+                sb.AppendLine(muidsString);
             }
 
-            text.Text = sb.ToString();
-            DevExpress.XtraRichEdit.API.Native.CharacterProperties cp = text.Document.BeginUpdateCharacters(text.Document.Range);
+            msgDocument.Text = sb.ToString();
+            DevExpress.XtraRichEdit.API.Native.CharacterProperties cp = msgDocument.Document.BeginUpdateCharacters(msgDocument.Document.Range);
             switch (msg.Priority)
             {
                 case MsgPriority.Passed:
@@ -604,20 +604,20 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                     cp.ForeColor = Color.Red;
                     break;
             }
-            text.Document.EndUpdateCharacters(cp);
-            richEditControl.Document.AppendDocumentContent(text.Document.Range);
-            text.Dispose();
+            msgDocument.Document.EndUpdateCharacters(cp);
+            richEditControl.Document.AppendDocumentContent(msgDocument.Document.Range);
+            msgDocument.Dispose();
         }
 
         private void _AddNotifyMsg(Image image)
         {
-            RichEditDocumentServer text = new RichEditDocumentServer();
-            text.Document.BeginUpdate();
-            text.Document.Images.Append(image);
-            text.Document.EndUpdate();
+            RichEditDocumentServer msgDocument = new RichEditDocumentServer();
+            msgDocument.Document.BeginUpdate();
+            msgDocument.Document.Images.Append(image);
+            msgDocument.Document.EndUpdate();
 
-            richEditControl.Document.AppendDocumentContent(text.Document.Range);
-            text.Dispose();
+            richEditControl.Document.AppendDocumentContent(msgDocument.Document.Range);
+            msgDocument.Dispose();
         }
 
         /// <summary>
@@ -960,7 +960,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                     ProgressBarForm.CloseForm();
                     if (target.Data is IDataTableContainer)
                     {
-                        DBTypes dbType = (DBTypes)(-1);
+                        DBTypes dbType = DBTypes.Unknown;
                         var dataTableContainer = target.Data as IDataTableContainer;
                         if (dataTableContainer.DataSource is IDataSourcePostGIS)
                             dbType = DBTypes.PostgreSQL;
@@ -1039,15 +1039,15 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
         /// <param name="e"></param>
         private void simpleButtonShow_Click(object sender, EventArgs e)
         {
-            string p = buttonEditSource.ToolTip;
-            if (string.IsNullOrEmpty(p))
+            string sourcePath = buttonEditSource.ToolTip;
+            if (string.IsNullOrEmpty(sourcePath))
             {
                 MessageBox.Show(Resources.ImportForm_FileName_Need, Resources.Import_Amelia_Caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
-            if (!File.Exists(p)&&!Directory.Exists(p))
+            if (!File.Exists(sourcePath)&&!Directory.Exists(sourcePath))
             {
-                MessageBox.Show(string.Format(Resources.SimpleImportForm_File_does_not_exist, p), Resources.Import_Amelia_Caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(string.Format(Resources.SimpleImportForm_File_does_not_exist, sourcePath), Resources.Import_Amelia_Caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
             try
@@ -1058,17 +1058,17 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
                     throw new Exception(Resources.ImportForm_SelectedFile_Invalid);
                 }
 
-                bool validateSource = false;
+                bool sourceHasRows = false;
                 foreach (DataTable table in ds.Tables)
                 {
                     if (table.Rows.Count > 0)
                     {
-                        validateSource = true;
+                        sourceHasRows = true;
                         break;
                     }
                 }
 
-                if (!validateSource)
+                if (!sourceHasRows)
                 {
                     throw new Exception(Resources.ImportForm_SelectedFile_Invalid);
                 }
@@ -1279,7 +1279,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI
             this._UIChanged();
         }
 
-        private void comboBoxEditDataSource_EditValueChanging(object sender, DevExpress.XtraEditors.Controls.ChangingEventArgs e)
+        private void comboBoxEdit_EditValueChanging(object sender, DevExpress.XtraEditors.Controls.ChangingEventArgs e)
         {
             DevExpress.XtraEditors.LookUpEdit edit = sender as DevExpress.XtraEditors.LookUpEdit;
             bool validOptions=true;

@@ -4,9 +4,9 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.DataProvider
 {
     public class AmeliaCadDataProvider : DataTableSourceProviderBase
     {
-        public AmeliaCadDataProvider(string shapeFilePath)
+        public AmeliaCadDataProvider(string cadFilePath)
         {
-            EngineDataParser = new DwgDataParser(shapeFilePath);
+            EngineDataParser = new DwgDataParser(cadFilePath);
         }
 
 

@@ -197,11 +197,10 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.DataProvider
 
         public void FieldCodeDataSet(DataSet ds)
         {
-            foreach (object obj in ds.Tables)
+            foreach (DataTable table in ds.Tables)
             {
-                DataTable table = obj as DataTable;
-                foreach (object rowDataObj in table.Rows)
-                    _FieldCodeRowData(table.TableName, rowDataObj as DataRow);
+                foreach (DataRow row in table.Rows)
+                    _FieldCodeRowData(table.TableName, row);
             }
         }
     
@@ -285,7 +284,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.DataProvider
             return field;
         }
 
-        private void _FieldCodeRowData(string table, DataRow dataRow)
+        private void _FieldCodeRowData(string tableName, DataRow dataRow)
         {
             if (dataRow == null)
                 return;
@@ -300,39 +299,39 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.DataProvider
                 object fieldValue = dataRow[dataColumn];
                 if (_dataTableContainer != null)
                 {
-                    string v = fieldValue != null ? fieldValue.ToString() : string.Empty;
-                    int valueIndex = -1;
+                    string valueText = fieldValue != null ? fieldValue.ToString() : string.Empty;
+                    int domainCode = -1;
                     bool findByValue = false;
-                    if (!string.IsNullOrEmpty(v))   //parser these string
+                    if (!string.IsNullOrEmpty(valueText))   //parser these string
                     {
-                        IMUTable tableDefinition = _dataTableContainer.GetCSTable(table);
+                        IMUTable tableDefinition = _dataTableContainer.GetCSTable(tableName);
                         var columnDefinition = tableDefinition.Columns[dataColumn.ColumnName];
                         //基于domain类型的列定义
                         if (columnDefinition.IsDomain)
                         {
-                            SortedList<int, string> codeStrDefinition = _dataTableContainer.GetDomain(table, dataColumn.ColumnName, null);
+                            SortedList<int, string> codeStrDefinition = _dataTableContainer.GetDomain(tableName, dataColumn.ColumnName, null);
                             foreach (var @enum in codeStrDefinition)
                             {
-                                if (@enum.Value.Equals(v, StringComparison.OrdinalIgnoreCase))
+                                if (@enum.Value.Equals(valueText, StringComparison.OrdinalIgnoreCase))
                                 {
-                                    valueIndex = @enum.Key;
+                                    domainCode = @enum.Key;
                                     findByValue = true;
                                     break;
                                 }
                             }
                             if (findByValue)
                             {
-                                dataRow[dataColumn] = codeStrDefinition[valueIndex];
+                                dataRow[dataColumn] = codeStrDefinition[domainCode];
                             }
                             else
                             {
-                                bool parseSuccess = int.TryParse(v, out valueIndex);
+                                bool parseSuccess = int.TryParse(valueText, out domainCode);
 
                                 if (parseSuccess)
                                 {
-                                    if (codeStrDefinition.ContainsKey(valueIndex))
+                                    if (codeStrDefinition.ContainsKey(domainCode))
                                     {
-                                        dataRow[dataColumn] = codeStrDefinition[valueIndex];
+                                        dataRow[dataColumn] = codeStrDefinition[domainCode];
                                     }
                                     else
                                     {
@@ -345,7 +344,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.DataProvider
                         else if (columnDefinition.StatusCodeType != InvalidCode)
                         {
                             int numvalue = InvalidCode;
-                            if (int.TryParse(v, out numvalue) && numvalue != InvalidCode)
+                            if (int.TryParse(valueText, out numvalue) && numvalue != InvalidCode)
                             {
                                 dataRow[dataColumn] = ((IMStatusCode)_dataTableContainer.GetCSTable(
                                     StatusCodeTableName)).GetStatusCodeName(
@@ -354,7 +353,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.DataProvider
                             else
                             {
                                 int? statuscode = ((IMStatusCode)_dataTableContainer.GetCSTable(StatusCodeTableName))
-                                    .GetStatusCodeFromName(columnDefinition.StatusCodeType, v, false);
+                                    .GetStatusCodeFromName(columnDefinition.StatusCodeType, valueText, false);
 
                                 //csv格式状态列存储的是字符报，不能用==-1判断，必须用HasValue==false判断
                                 if (!(statuscode.HasValue))

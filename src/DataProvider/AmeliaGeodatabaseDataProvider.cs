@@ -4,9 +4,9 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.DataProvider
 {
     public class AmeliaGeodatabaseDataProvider  : DataTableSourceProviderBase
     {
-        public AmeliaGeodatabaseDataProvider(string shapeFilePath)
+        public AmeliaGeodatabaseDataProvider(string geodatabasePath)
         {
-            EngineDataParser = new GeoDatabaseDataParser(shapeFilePath);
+            EngineDataParser = new GeoDatabaseDataParser(geodatabasePath);
         }
 
         public override Amelia.Tools.ImportUI.Data.DataProviderType ProviderType

@@ -4,9 +4,9 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.DataProvider
 {
     public class AmeliaODBCDataProvider : DataTableSourceProviderBase
     {
-        public AmeliaODBCDataProvider(string shapeFilePath)
+        public AmeliaODBCDataProvider(string odbcFilePath)
         {
-            EngineDataParser = new ODBCDataParser(shapeFilePath);
+            EngineDataParser = new ODBCDataParser(odbcFilePath);
         }
 
         public override Data.DataProviderType ProviderType

@@ -9,12 +9,12 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.DataProvider
     public class AmeliaSpreadsheetDataProvider : DataTableSourceProviderBase
     {
         private ADataSet _targetDatasource;
-        List<TableFieldsMapping> _tableFieldsDefinitions;
+        List<TableFieldsMapping> _tableMappings;
         public AmeliaSpreadsheetDataProvider(string excelFilePath, ADataSet targetDataSource, List<TableFieldsMapping> mappings)
         {
             EngineDataParser = new SpreadsheetParser(excelFilePath);
             _targetDatasource = targetDataSource;
-            _tableFieldsDefinitions = mappings;
+            _tableMappings = mappings;
         }
         public override LANNOLOR.Amelia.Tools.ImportUI.Data.DataProviderType ProviderType
         {
@@ -22,9 +22,9 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.DataProvider
         }
         public override DbType GetFieldDataType(string tableName, string field)
         {
-            if (_tableFieldsDefinitions != null && _targetDatasource != null)
+            if (_tableMappings != null && _targetDatasource != null)
             {
-                TableFieldsMapping tableFieldsSetting = _tableFieldsDefinitions.Find(x => x.SourceTableName == tableName);
+                TableFieldsMapping tableFieldsSetting = _tableMappings.Find(x => x.SourceTableName == tableName);
                 if(tableFieldsSetting != null && tableFieldsSetting.FieldsMapping.ContainsKey(field))
                 {
                     string targetField = tableFieldsSetting.FieldsMapping[field];
