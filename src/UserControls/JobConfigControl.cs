@@ -146,7 +146,6 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
 				IDataTableContainer container = _workItem.Services.Get<IDataTableContainer>();
 				if (container != null)
 				{
-					var table = container.DataSource;
 					_targetDataProvider = new AmeliaDatabaseDataProvider(container);
 				}
 			}
@@ -341,7 +340,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
 			TreeListNode variablesNode = treeListJob.AppendNode(new object[] { jpvVariables.Property, jpvVariables.Value }, jobNode, jpvVariables);
 
 			//Topology
-			var jpvTopology = new JobPropertyValue() { JobNodeType = JobNodeType.JobTopology, Property = "Topology", Value = false.ToString() };
+			var jpvTopology = new JobPropertyValue() { JobNodeType = JobNodeType.JobTopology, Property = _TopologyNodeProperty, Value = false.ToString() };
 			treeListJob.AppendNode(new object[] { jpvTopology.Property, jpvTopology.Value }, jobNode, jpvTopology);
 
 			jobNode.ExpandAll();
@@ -509,8 +508,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
 		{
 			TreeListNode jobNode = _GetActiveJobNode();
 			//Get Variables
-			TreeListNode topoNode = _FindNode(jobNode, (TreeListNode x) => ((JobPropertyValue)x.Tag).JobNodeType == JobNodeType.JobVariable);
-			return topoNode;
+			return _FindNode(jobNode, (TreeListNode x) => ((JobPropertyValue)x.Tag).JobNodeType == JobNodeType.JobVariable);
 		}
 
 		/// <summary>
@@ -521,8 +519,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
 		{
 			TreeListNode jobNode = _GetActiveJobNode();
 			//Get Topology
-			TreeListNode varNode = _FindNode(jobNode, (TreeListNode x) => ((JobPropertyValue)x.Tag).JobNodeType == JobNodeType.JobTopology);
-			return varNode;
+			return _FindNode(jobNode, (TreeListNode x) => ((JobPropertyValue)x.Tag).JobNodeType == JobNodeType.JobTopology);
 		}
 
 		/// <summary>
@@ -673,9 +670,9 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
         {
             switch (topologyPropName)
             {
-                case "SnapTolerance":
+                case ImportPropertyJobTopologyConst.SnapTolerance:
                     return "0.1";
-                case "GeoFromConnection":
+                case ImportPropertyJobTopologyConst.GeoFromConnection:
                     return false.ToString();
                 default:
                     break;
@@ -695,18 +692,18 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                 {
                     //Property Name in NameTable;Values with variableType
                     string defaultVal = _GetTopologyPropertyNameDefaultValue(topologyProp);
-                    JobPropertyValue varJobProp = new JobPropertyValue() 
+                    JobPropertyValue topoJobProp = new JobPropertyValue() 
                     { 
                         JobNodeType = JobNodeType.JobPropertyTopology, 
                         Property = topologyProp, 
                         Value = defaultVal 
                     };
-                    treeListJob.AppendNode(new object[] { topologyProp, defaultVal }, topologyNode, varJobProp);
+                    treeListJob.AppendNode(new object[] { topologyProp, defaultVal }, topologyNode, topoJobProp);
                     topologyNode.ExpandAll();
                     var jobConfig = GetActiveJobConfiguration();
                     if (jobConfig != null)
                     {
-                        jobConfig.JobProps.Add(varJobProp);
+                        jobConfig.JobProps.Add(topoJobProp);
                     }
                 }
             }
@@ -840,7 +837,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                         e.RepositoryItem = this.repositoryItemComboBoxBoolean;
                         break;
                     case JobNodeType.JobPropertyTopology:
-                        if (jobData.Property == "GeoFromConnection")
+                        if (jobData.Property == ImportPropertyJobTopologyConst.GeoFromConnection)
                         {
                             e.RepositoryItem = this.repositoryItemComboBoxBoolean;
                         }
@@ -910,7 +907,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                             e.RepositoryItem = this.repositoryItemComboBoxBoolean;
                             break;
                         case JobNodeType.JobPropertyTopology:
-                            if (jobData.Property == "GeoFromConnection")
+                            if (jobData.Property == ImportPropertyJobTopologyConst.GeoFromConnection)
                             {
                                 e.RepositoryItem = this.repositoryItemComboBoxBoolean;
                             }
@@ -1088,7 +1085,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
             {
                 if (treeListJob.FocusedColumn == this.columnValue)
                 {
-                    if (jobPropData.JobNodeType == JobNodeType.JobPropertyTopology && jobPropData.Property == "SnapTolerance")
+                    if (jobPropData.JobNodeType == JobNodeType.JobPropertyTopology && jobPropData.Property == ImportPropertyJobTopologyConst.SnapTolerance)
                     {
                         try
                         {
@@ -1183,7 +1180,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
 
                 if (jobNode != null)
                 {
-                    OnActiveJobChanged((jobNode.Tag as JobPropertyValue) as JobPropertyValue, oldJob);
+                    OnActiveJobChanged(jobNode.Tag as JobPropertyValue, oldJob);
                 }
                 else
                 {
@@ -1232,11 +1229,11 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                                 }
                                 else
                                 {
-                                    string targetValue=string.Empty;
+                                    string srcOrTargetValue=string.Empty;
 
                                     if (jobData.Value == DataProviderType.AmeliaDB.ToString())
                                     {
-                                        targetValue = _GetAmeliaDBName();
+                                        srcOrTargetValue = _GetAmeliaDBName();
                                     } 
                                     var jobConfig = _GetJobConfiguration(_GetActiveJobNode());
                                     if (jobConfig != null)
@@ -1245,8 +1242,8 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                                         TreeListNode srcOrTargetNode = _FindNode(e.Node.ParentNode, (TreeListNode x) => x.Tag == srcOrTargetNodeData);
                                         if (srcOrTargetNode != null)
                                         {
-                                            srcOrTargetNode.SetValue(this.columnValue, targetValue);
-                                            srcOrTargetNodeData.Value = targetValue;
+                                            srcOrTargetNode.SetValue(this.columnValue, srcOrTargetValue);
+                                            srcOrTargetNodeData.Value = srcOrTargetValue;
 
                                             //Source has change
                                             if (srcOrTargetNodeData.Property == "Source" && JobSourceChanged != null)
@@ -1574,19 +1571,18 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                     jobPropData.Value = value == null ? null : value.ToString();
 
                     var jobConfig = _GetJobConfiguration(_GetActiveJobNode());
-                    var convertMode = _GetConvertMode(jobConfig);
                     if ((DataProviderType)value == DataProviderType.AmeliaDB)
                     {
                         if (jobConfig != null)
                         {
-                            string targetValue = _GetAmeliaDBName();
+                            string ameliaDbName = _GetAmeliaDBName();
                             if (jobPropData.Property == "SourceType")
                             {
-                                jobConfig["Source"].Value = targetValue;
+                                jobConfig["Source"].Value = ameliaDbName;
                             }
                             else
                             {
-                                jobConfig["Target"].Value = targetValue;
+                                jobConfig["Target"].Value = ameliaDbName;
                             }
                         }
                     }
@@ -1821,18 +1817,18 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                                             }
                                             else//New node
                                             {
-                                                JobPropertyValue varJobProp = new JobPropertyValue()
+                                                JobPropertyValue topoJobProp = new JobPropertyValue()
                                                 {
                                                     JobNodeType = JobNodeType.JobPropertyTopology,
                                                     Property = topoPropValue[0],
                                                     Value = topoPropValue[1]
                                                 };
-                                                treeListJob.AppendNode(new object[] { topoPropValue[0], topoPropValue[1] }, propDataNode, varJobProp);
+                                                treeListJob.AppendNode(new object[] { topoPropValue[0], topoPropValue[1] }, propDataNode, topoJobProp);
                                                 propDataNode.ExpandAll();
                                                 var jobConfig = GetActiveJobConfiguration();
                                                 if (jobConfig != null)
                                                 {
-                                                    jobConfig.JobProps.Add(varJobProp);
+                                                    jobConfig.JobProps.Add(topoJobProp);
                                                 }
                                             }
                                         }
@@ -1854,8 +1850,8 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                 selectedNodesList.Add(node);
             }
             //Cannot select job node
-            TreeListNode jobProp = selectedNodesList.Find(x => ((JobPropertyValue)x.Tag).JobNodeType == JobNodeType.Job);
-            if (jobProp != null)
+            TreeListNode jobNode = selectedNodesList.Find(x => ((JobPropertyValue)x.Tag).JobNodeType == JobNodeType.Job);
+            if (jobNode != null)
             {
                 msg = Resources.JobCopy_Cannot_SelectJobNode;
                 return false;
@@ -1911,7 +1907,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                 return;
             }
 
-            TreeListSelectionHelper.CopySelectedToClipboard("JobCopyOperation",this.treeListJob);
+            TreeListSelectionHelper.CopySelectedToClipboard(JobSectionCopyPasteFlag.JobCopyOperationFlag,this.treeListJob);
         }
 
         void barButtonItemCopy_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)

@@ -110,7 +110,6 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                 IDataTableContainer dataTableContainer = _workItem.Services.Get<IDataTableContainer>();
                 if (dataTableContainer != null)
                 {
-                    var table = dataTableContainer.DataSource;
                     _targetDataProvider = new AmeliaDatabaseDataProvider(dataTableContainer);
                 }
             }
@@ -472,9 +471,9 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
 
         List<string> _GetSrcTableFields(TreeListNode assignmentItemNode)
         {
-            var targetFieldProp = assignmentItemNode.ParentNode.Tag as TablePropertyValue;
+            var parentProp = assignmentItemNode.ParentNode.Tag as TablePropertyValue;
 
-            if (targetFieldProp.TableNodeType == TableNodeType.Assignment)
+            if (parentProp.TableNodeType == TableNodeType.Assignment)
             {
                 SectionConfiguration sectionConfiguration = _GetCurrentSectionConfiguration(_GetSectionNode(treeListTable.FocusedNode));
                 if (sectionConfiguration != null)
@@ -491,18 +490,18 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
 
         void treeListTable_CustomNodeCellEditForEditing(object sender, GetCustomNodeCellEditEventArgs e)
         {
-            TablePropertyValue value = e.Node.Tag as TablePropertyValue;
-            if (value != null)
+            TablePropertyValue tablePropertyValue = e.Node.Tag as TablePropertyValue;
+            if (tablePropertyValue != null)
             {
                 if (e.Column == treeListColumnValue)
                 {
-                    if (value.TableNodeType == TableNodeType.Field)
+                    if (tablePropertyValue.TableNodeType == TableNodeType.Field)
                     {
                         repositoryItemComboBoxSrcField.Items.Clear();
                         repositoryItemComboBoxSrcField.Items.AddRange(_GetSrcTableFields(e.Node).ToArray());
                         e.RepositoryItem = repositoryItemComboBoxSrcField;
                     }
-                    else if (value.Property == "Source")
+                    else if (tablePropertyValue.Property == "Source")
                     {
                         repositoryItemComboBoxTableNamesSource.Items.Clear();
                         var srcMask = "*";
@@ -526,7 +525,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                         }
                         e.RepositoryItem = repositoryItemComboBoxTableNamesSource;
                     }
-                    else if (value.Property == "Target")
+                    else if (tablePropertyValue.Property == "Target")
                     {
                         if (_convertMode == ConvertMode.ByAttribute)
                         {
@@ -556,12 +555,12 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                             e.RepositoryItem = repositoryItemTextEditTableTargetExport;
                         }
                     }
-                    else if (value.Property == "SelectionMode")
+                    else if (tablePropertyValue.Property == "SelectionMode")
                     {
                         e.RepositoryItem = repositoryItemComboBoxSelectMode;
                     }
                 }
-                else if (value.TableNodeType == TableNodeType.Field)
+                else if (tablePropertyValue.TableNodeType == TableNodeType.Field)
                 {
                     if (_convertMode == ConvertMode.ByAttribute)
                     {
@@ -602,7 +601,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
 
                             }
                         }
-                        repositoryItemComboBoxTargetFieldExport.Items.AddRange(new List<string>(FunctionHelper.GetPreDefinedConstGeoFields()).ToArray());
+                        repositoryItemComboBoxTargetFieldExport.Items.AddRange(FunctionHelper.GetPreDefinedConstGeoFields().ToArray());
                         e.RepositoryItem = repositoryItemComboBoxTargetFieldExport;
                     }
                 }
@@ -770,10 +769,10 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                             break;
                         case "Down":
                             int position = treeListTable.GetNodeIndex(activeNode);
-                            int num = activeNode.ParentNode == null
+                            int siblingCount = activeNode.ParentNode == null
                                             ? treeListTable.Nodes.Count
                                             : activeNode.ParentNode.Nodes.Count;
-                            if (position < num - 1)
+                            if (position < siblingCount - 1)
                             {
                                 treeListTable.SetNodeIndex(activeNode, position + 1);
                                 if (tablePropertyValue.TableNodeType != TableNodeType.Field)
@@ -819,11 +818,11 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
 
         void treeListTable_AfterCheckNode(object sender, NodeEventArgs e)
         {
-            var value = e.Node.Tag as TablePropertyValue;
-            if (value != null)
+            var tablePropertyValue = e.Node.Tag as TablePropertyValue;
+            if (tablePropertyValue != null)
             {
                 var bEnable = !(e.Node.CheckState == CheckState.Unchecked);
-                value.Value = bEnable.ToString();
+                tablePropertyValue.Value = bEnable.ToString();
             }
         }
 
@@ -839,11 +838,11 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                         treeListTable.SetFocusedNode(hi.Node);
                     }
 
-                    var ctx = hi.Node.Tag as TablePropertyValue;
-                    if (ctx != null)
+                    var tablePropertyValue = hi.Node.Tag as TablePropertyValue;
+                    if (tablePropertyValue != null)
                     {
-                        if (ctx.TableNodeType == TableNodeType.Section || ctx.TableNodeType == TableNodeType.Field
-                            || _IsRemovableSectionProperty(ctx))
+                        if (tablePropertyValue.TableNodeType == TableNodeType.Section || tablePropertyValue.TableNodeType == TableNodeType.Field
+                            || _IsRemovableSectionProperty(tablePropertyValue))
                         {
                             barButtonItemDelete.Enabled = true;
                         }
@@ -858,7 +857,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                     }
 
                     string msg;
-                    barButtonItemCopy.Enabled = ctx != null && _IsCopyValid(out msg);
+                    barButtonItemCopy.Enabled = tablePropertyValue != null && _IsCopyValid(out msg);
                     barButtonItemPaste.Enabled = true;
                 }
                 popupMenuTable.ShowPopup(MousePosition);
@@ -873,18 +872,18 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
             {
                 return;
             }
-            var focusedJobData = treeListTable.FocusedNode.Tag as TablePropertyValue;
-            if (focusedJobData != null)
+            var focusedTableData = treeListTable.FocusedNode.Tag as TablePropertyValue;
+            if (focusedTableData != null)
             {
                 var sectionNode = _GetActiveSectionNode();
                 treeListTable.Nodes.Remove(treeListTable.FocusedNode);
-                if (focusedJobData.TableNodeType == TableNodeType.Section)
+                if (focusedTableData.TableNodeType == TableNodeType.Section)
                 {
                     if (_GetActiveSectionNode() == null)
                     {
                         simpleButtonAddAssign.Enabled = dropDownButtonTable.Enabled = false;
                     }
-                    var sectionCofiguration = _lstSectionConfigs.Find(x => x.Section == focusedJobData);
+                    var sectionCofiguration = _lstSectionConfigs.Find(x => x.Section == focusedTableData);
                     OnJobSectionChanged(NodeChangedAction.Remove, sectionCofiguration);
                 }
                 else
@@ -892,7 +891,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                     var sectionCofiguration = _GetCurrentSectionConfiguration(sectionNode);
                     if (sectionCofiguration != null)
                     {
-                        sectionCofiguration.SectionProps.Remove(focusedJobData);
+                        sectionCofiguration.SectionProps.Remove(focusedTableData);
                     }
                 }
                 if (UIChanged != null)
@@ -1291,12 +1290,11 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                 Point pt = treeListTable.PointToClient(p);
                 if (vi != null)
                 {
-                    args = (vi.ButtonInfoByPoint(pt) as EditorButtonObjectInfoArgs);
+                    args = vi.ButtonInfoByPoint(pt);
                 }
                 if (args != null)
                 {
-                    bool result = (args.Button.Kind != ButtonPredefines.Combo);
-                    if (result)
+                    if (args.Button.Kind != ButtonPredefines.Combo)
                     {
                         return true;
                     }
@@ -1436,25 +1434,25 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
 
         string[] _GetPropValue(string[] splitedArray)
         {
-            List<string> ss = new List<string>();
+            List<string> valueList = new List<string>();
             for (int i = 0; i < splitedArray.Length; i++)
             {
                 if (!string.IsNullOrEmpty(splitedArray[i]))
                 {
-                    ss.Add(splitedArray[i]);
+                    valueList.Add(splitedArray[i]);
                 }
             }
-            if (ss.Count == 0)
+            if (valueList.Count == 0)
             {
                 return new string[] { "", "" };
             }
-            else if (ss.Count == 1)
+            else if (valueList.Count == 1)
             {
-                return new string[] { ss[0], "" };
+                return new string[] { valueList[0], "" };
             }
             else
             {
-                return new string[] { ss[0], ss[1] };
+                return new string[] { valueList[0], valueList[1] };
             }
         }
 
@@ -1465,9 +1463,9 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
             {
                 if (dataObj.GetDataPresent(DataFormats.Text))
                 {
-                    var str = dataObj.GetData(DataFormats.Text).ToString();
+                    var clipboardText = dataObj.GetData(DataFormats.Text).ToString();
                     TreeListNode sectionNode = _GetSectionNode(treeListTable.FocusedNode);
-                    string[] lines = str.Split(new string[] { "\r\n" }, StringSplitOptions.None);
+                    string[] lines = clipboardText.Split(new string[] { "\r\n" }, StringSplitOptions.None);
                     if (lines.Length > 0 && sectionNode != null)
                     {
                         for (int i = 0; i < lines.Length; i++)
@@ -1475,38 +1473,38 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                             if (!string.IsNullOrEmpty(lines[i]) && !lines[i].StartsWith("\t"))
                             {
                                 var propValue = _GetPropValue(lines[i].Split('\t'));
-                                TreeListNode sourceNode = sectionNode.Nodes.ToList().Find(x => ((TablePropertyValue)x.Tag).Property == propValue[0]);
-                                if (sourceNode != null)
+                                TreeListNode propNode = sectionNode.Nodes.ToList().Find(x => ((TablePropertyValue)x.Tag).Property == propValue[0]);
+                                if (propNode != null)
                                 {
-                                    sourceNode.SetValue(treeListColumnValue, propValue[1]);
-                                    ((TablePropertyValue)sourceNode.Tag).Value = propValue[1];
-                                    if (((TablePropertyValue)sourceNode.Tag).Property == "Assignment")
+                                    propNode.SetValue(treeListColumnValue, propValue[1]);
+                                    ((TablePropertyValue)propNode.Tag).Value = propValue[1];
+                                    if (((TablePropertyValue)propNode.Tag).Property == "Assignment")
                                     {
                                         for (int j = i + 1; j < lines.Length; j++)
                                         {
-                                            var varLine = lines[j];
-                                            if (!varLine.StartsWith("\t")) { break; }
+                                            var fieldLine = lines[j];
+                                            if (!fieldLine.StartsWith("\t")) { break; }
 
-                                            var varPropValue = varLine.TrimStart('\t').Trim(' ').Split('\t');
-                                            TreeListNode varNode = sourceNode.Nodes.ToList().Find(x => ((TablePropertyValue)x.Tag).Property == varPropValue[0]);
-                                            if (varPropValue.Length > 1 && !string.IsNullOrEmpty(varPropValue[0]))
+                                            var fieldPropValue = fieldLine.TrimStart('\t').Trim(' ').Split('\t');
+                                            TreeListNode fieldNode = propNode.Nodes.ToList().Find(x => ((TablePropertyValue)x.Tag).Property == fieldPropValue[0]);
+                                            if (fieldPropValue.Length > 1 && !string.IsNullOrEmpty(fieldPropValue[0]))
                                             {
-                                                if (varNode != null)
+                                                if (fieldNode != null)
                                                 {
-                                                    ((TablePropertyValue)varNode.Tag).Value = varPropValue[1];
-                                                    varNode.SetValue(treeListColumnValue, varPropValue[1]);
+                                                    ((TablePropertyValue)fieldNode.Tag).Value = fieldPropValue[1];
+                                                    fieldNode.SetValue(treeListColumnValue, fieldPropValue[1]);
                                                 }
                                                 else
                                                 {
                                                     TablePropertyValue fieldMappingProp = new TablePropertyValue
                                                     {
                                                         TableNodeType = TableNodeType.Field,
-                                                        Property = varPropValue[0],
-                                                        Value = varPropValue[1]
+                                                        Property = fieldPropValue[0],
+                                                        Value = fieldPropValue[1]
                                                     };
-                                                    TreeListNode newNode = treeListTable.AppendNode(new object[] { varPropValue[0], varPropValue[1] }, sourceNode, fieldMappingProp);
+                                                    TreeListNode newNode = treeListTable.AppendNode(new object[] { fieldPropValue[0], fieldPropValue[1] }, propNode, fieldMappingProp);
                                                     treeListTable.FocusedNode = newNode;
-                                                    sourceNode.ExpandAll();
+                                                    propNode.ExpandAll();
                                                     SectionConfiguration sectionConfiguration = _GetCurrentSectionConfiguration(sectionNode);
                                                     if (sectionConfiguration != null)
                                                     {
@@ -1519,17 +1517,17 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                                 }
                                 else if (propValue[0] == "Sort" || propValue[0] == "Distinct" || propValue[0] == "Filter")
                                 {
-                                    TablePropertyValue fieldMappingProp = new TablePropertyValue
+                                    TablePropertyValue sectionProp = new TablePropertyValue
                                     {
                                         TableNodeType = TableNodeType.Property,
                                         Property = propValue[0],
                                         Value = propValue[1]
                                     };
-                                    treeListTable.AppendNode(new object[] { fieldMappingProp.Property, fieldMappingProp.Value }, sectionNode, fieldMappingProp);
+                                    treeListTable.AppendNode(new object[] { sectionProp.Property, sectionProp.Value }, sectionNode, sectionProp);
                                     SectionConfiguration sectionConfiguration = _GetCurrentSectionConfiguration(sectionNode);
                                     if (sectionConfiguration != null)
                                     {
-                                        sectionConfiguration.SectionProps.Add(fieldMappingProp);
+                                        sectionConfiguration.SectionProps.Add(sectionProp);
                                     }
                                     _MoveAssignNodeToBottom();
                                 }
