@@ -166,7 +166,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
             this.repositoryItemComboBoxTargetTable.Name = "repositoryItemComboBoxTargetTable";
             this.repositoryItemComboBoxTargetTable.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
-            this.repositoryItemComboBoxTargetTable.SelectedValueChanged += new System.EventHandler(this.repositoryItemComboBoxSrcTable_SelectedValueChanged);
+            this.repositoryItemComboBoxTargetTable.SelectedValueChanged += new System.EventHandler(this.repositoryItemComboBoxTargetTable_SelectedValueChanged);
             // 
             // repositoryItemComboBoxTargetField
             // 
@@ -206,7 +206,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
             this.repositoryItemComboBoxSrcTable.ButtonsStyle = DevExpress.XtraEditors.Controls.BorderStyles.Office2003;
             this.repositoryItemComboBoxSrcTable.Name = "repositoryItemComboBoxSrcTable";
             this.repositoryItemComboBoxSrcTable.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
-            this.repositoryItemComboBoxSrcTable.SelectedValueChanged += new System.EventHandler(this.repositoryItemComboBoxTargetTable_SelectedValueChanged);
+            this.repositoryItemComboBoxSrcTable.SelectedValueChanged += new System.EventHandler(this.repositoryItemComboBoxSrcTable_SelectedValueChanged);
             // 
             // repositoryItemButtonEditTable
             // 

@@ -92,7 +92,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                 {
                     int rowIndex = e.Node.ParentNode.Nodes.IndexOf(e.Node);
                     TableMappingDefinition tableMapping = e.Node.ParentNode.Tag as TableMappingDefinition;
-                    int previewRowCount = 2;
+                    int lastPreviewRowIndex = 2;
 
                     if (_dsPreview != null && tableMapping != null)
                     {
@@ -114,11 +114,11 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                         }
                         if (previewTable != null)
                         {
-                            previewRowCount = Math.Min(previewTable.Rows.Count - 1, e.Node.ParentNode.Nodes.Count - 2);
+                            lastPreviewRowIndex = Math.Min(previewTable.Rows.Count - 1, e.Node.ParentNode.Nodes.Count - 2);
                         }
                     }
 
-                    if (rowIndex > previewRowCount)
+                    if (rowIndex > lastPreviewRowIndex)
                     {
                         e.Merge = true;
                         return;
@@ -135,15 +135,15 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                     }
                 }
 
-                TableMappingDefinition sepMapping = rowMapping as TableMappingDefinition;
-                if (sepMapping != null)
+                TableMappingDefinition tableRowMapping = rowMapping as TableMappingDefinition;
+                if (tableRowMapping != null)
                 {
-                    if (sepMapping.MappingDefineType == MappingDefinitionType.Submit)
+                    if (tableRowMapping.MappingDefineType == MappingDefinitionType.Submit)
                     {
                         e.Merge = true;
                         return;
                     }
-                    if(sepMapping.MappingDefineType == MappingDefinitionType.Map)
+                    if(tableRowMapping.MappingDefineType == MappingDefinitionType.Map)
                     {
                         TreeListNode table = e.Node;
                         if (table != null)
@@ -171,8 +171,6 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                 _sourceDataProvider = value;
                 if (_sourceDataProvider != null)
                 {
-                    string connectionString = _sourceDataProvider.DataSource as string;
-
                     repositoryItemComboBoxSrcTable.Items.Clear();
                     repositoryItemComboBoxSrcTable.Items.AddRange(_sourceDataProvider.GetAllTableNames());
                 }
@@ -189,8 +187,6 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                 _targetDataProvider = value;
                 if (_targetDataProvider != null)
                 {
-                    string connectionString = _targetDataProvider.DataSource as string;
-
                     repositoryItemComboBoxTargetTable.Items.Clear();
                     repositoryItemComboBoxTargetTable.Items.AddRange(_targetDataProvider.GetAllTableNames());
                 }
@@ -479,15 +475,15 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
             }
         }
 
-        private void repositoryItemComboBoxTargetTable_SelectedValueChanged(object sender, EventArgs e)
+        private void repositoryItemComboBoxSrcTable_SelectedValueChanged(object sender, EventArgs e)
         {
             var node = cellMergeTreeList.FocusedNode;
-            var tragetComboBox = sender as ComboBoxEdit;
+            var srcComboBox = sender as ComboBoxEdit;
             var tableMapping = node.Tag as TableMappingDefinition;
 
-            if (tableMapping != null && tragetComboBox != null && tableMapping.MappingDefineType == MappingDefinitionType.Map)
+            if (tableMapping != null && srcComboBox != null && tableMapping.MappingDefineType == MappingDefinitionType.Map)
             {
-                tableMapping.Source = tragetComboBox.Text;
+                tableMapping.Source = srcComboBox.Text;
             }
 
             cellMergeTreeList.CloseEditor();
@@ -498,15 +494,15 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
         private void repositoryItemComboBoxSrcField_SelectedValueChanged(object sender, EventArgs e)
         {
             var node = cellMergeTreeList.FocusedNode;
-            var tragetComboBox = sender as ComboBoxEdit;
+            var srcComboBox = sender as ComboBoxEdit;
             FieldMappingDefinition fieldMapping = node.Tag as FieldMappingDefinition;
             TableMappingDefinition tableMapping = node.ParentNode.Tag as TableMappingDefinition;
 
-            if (fieldMapping != null && tableMapping != null && tragetComboBox!=null)
+            if (fieldMapping != null && tableMapping != null && srcComboBox!=null)
             {
                 if (fieldMapping.MappingDefineType == MappingDefinitionType.MapwithExpression)
                 {
-                    fieldMapping.Source = tragetComboBox.Text;
+                    fieldMapping.Source = srcComboBox.Text;
                     fieldMapping.Expression = null;
                     fieldMapping.DataType = _sourceDataProvider.GetFieldDataType(tableMapping.Source, fieldMapping.Source);
                 }
@@ -515,7 +511,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
             OnUIChanged();
         }
 
-        private void repositoryItemComboBoxSrcTable_SelectedValueChanged(object sender, EventArgs e)
+        private void repositoryItemComboBoxTargetTable_SelectedValueChanged(object sender, EventArgs e)
         {
             TreeListNode node = cellMergeTreeList.FocusedNode;
 
@@ -801,7 +797,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                             {
                                 if (item != currentNode && item is TreeListNode)
                                 {
-                                    FieldMappingDefinition f = (item as TreeListNode).Tag as FieldMappingDefinition;
+                                    FieldMappingDefinition f = item.Tag as FieldMappingDefinition;
                                     if (f != null && f.MappingDefineType == MappingDefinitionType.MapwithExpression)
                                     {
                                         f.IsKey = false;
@@ -878,7 +874,6 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
             if (e.Column.VisibleIndex == 1)
             {
                 Rectangle bounds = e.Bounds;
-                int colHeaderHight = cellMergeTreeList.ColumnPanelRowHeight;
                 _buttonRect = new Rectangle(bounds.Left + bounds.Width - 32, e.Bounds.Top, 30, 20);
                 ColumnInfo info = e.ObjectArgs as ColumnInfo;
                 e.Painter.DrawObject(info);
@@ -887,9 +882,9 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
 
                 e.Handled = true;
             }
-            else if (e.Column.VisibleIndex > 2)
+            else if (e.Column.VisibleIndex >= _previewStartColumnIndex)
             {
-                if (e.Column.VisibleIndex == 3)
+                if (e.Column.VisibleIndex == _previewStartColumnIndex)
                 {
                     Rectangle textBounds = ((GraphicsInfoArgs)e.ObjectArgs).Bounds;
 
@@ -897,7 +892,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
 
                     _PaintColumnHeaderText(e.Graphics, textBounds, Resources.Import_Grid_Preview_Title, StringAlignment.Near, e.Appearance.Font);
 
-                    for (int i = 4; i < cellMergeTreeList.Columns.Count; i++)
+                    for (int i = _previewStartColumnIndex + 1; i < cellMergeTreeList.Columns.Count; i++)
                     {
                         textBounds.Width = textBounds.Width + cellMergeTreeList.Columns[i].Width;
                     }
@@ -1005,7 +1000,7 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
             {
                 Name = "columnSeperator",
                 Visible = true,
-                VisibleIndex = 2,
+                VisibleIndex = _previewStartColumnIndex - 1,
                 Width = 3,
                 Fixed = DevExpress.XtraTreeList.Columns.FixedStyle.Left
             };
@@ -1074,20 +1069,20 @@ namespace LANNOLOR.Amelia.Tools.ImportUI.UserControls
                 }
 
                 // Iterate have values nodes
-                var rowNode1 = table.FirstNode;
+                var fieldNode = table.FirstNode;
                 int nMaxIndex = Math.Min(dt.Rows.Count, tableFields.Fields.Count);
                 for (int nRow = 0; nRow < nMaxIndex; nRow++)
                 {
                     var row = dt.Rows[nRow];
-                    if (rowNode1 != null)
+                    if (fieldNode != null)
                     {
                         for (int nCol = 0; nCol < nValCount; nCol++)
                         {
                             var column = cellMergeTreeList.Columns[nCol + _previewStartColumnIndex];
-                            rowNode1.SetValue(column, row[nCol]);
+                            fieldNode.SetValue(column, row[nCol]);
                         }
 
-                        rowNode1 = rowNode1.NextNode;
+                        fieldNode = fieldNode.NextNode;
                     }
                 }
             }
