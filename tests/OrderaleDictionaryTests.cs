@@ -10,8 +10,8 @@ namespace ImportUI.Tests
         private static List<string> _Keys(OrderaleDictionary<string, int> dictionary)
         {
             var keys = new List<string>();
-            foreach (object key in dictionary)
-                keys.Add((string)key);
+            foreach (string key in dictionary)
+                keys.Add(key);
             return keys;
         }
 

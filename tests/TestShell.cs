@@ -85,10 +85,10 @@ namespace ImportUI.Tests
                 string answer = queue.Dequeue();
                 if (queue.Count == 0)
                     timer.Stop();
-                ComboBox fileName = dialog.Controls.OfType<ComboBox>().Where(x => x.GetType() == typeof(ComboBox)).OrderBy(x => x.Top).FirstOrDefault();
-                if (fileName != null)
+                ComboBox fileNameBox = dialog.Controls.OfType<ComboBox>().Where(x => x.GetType() == typeof(ComboBox)).OrderBy(x => x.Top).FirstOrDefault();
+                if (fileNameBox != null)
                 {
-                    fileName.Text = answer;
+                    fileNameBox.Text = answer;
                     answer = dialog.Controls.OfType<Button>().Any(x => x.Text == "Save") ? "Save" : "Open";
                 }
                 dialog.Controls.OfType<Button>().First(x => x.Text == answer).PerformClick();

@@ -309,8 +309,8 @@ namespace DevExpress.XtraEditors
         /// <summary>Puts the TextBox over the text area, as the item's settings say.</summary>
         private void _LayoutTextBox(BaseEditViewInfo viewInfo)
         {
-            Rectangle text = Rectangle.Inflate(viewInfo.TextBounds, -2, 0);
-            _textBox.SetBounds(text.Left, text.Top + (text.Height - _textBox.Height) / 2, Math.Max(0, text.Width), _textBox.Height);
+            Rectangle textArea = Rectangle.Inflate(viewInfo.TextBounds, -2, 0);
+            _textBox.SetBounds(textArea.Left, textArea.Top + (textArea.Height - _textBox.Height) / 2, Math.Max(0, textArea.Width), _textBox.Height);
             _textBox.ReadOnly = base.Properties.ReadOnly || EditStyle != TextEditStyles.Standard;
             _textBox.Visible = EditStyle != TextEditStyles.HideTextEditor;
             AppearanceObject appearance = base.Properties.Appearance;

@@ -546,7 +546,6 @@ namespace DevExpress.XtraTreeList
             int available = _DataArea.Width;
             int total = ordered.Sum(c => c.Width);
             int x = 0;
-            int fixedRight = 0;
             for (int i = 0; i < ordered.Count; i++)
             {
                 TreeListColumn column = ordered[i];
@@ -557,8 +556,6 @@ namespace DevExpress.XtraTreeList
                 int left = isFixed || _optionsView.AutoWidth ? x : x - _hScroll.Value;
                 result.Add(new ColumnLayout { Column = column, Bounds = new Rectangle(left, 0, width, ColumnPanelRowHeight), Fixed = isFixed });
                 x += width;
-                if (isFixed)
-                    fixedRight = x;
             }
             return result;
         }
